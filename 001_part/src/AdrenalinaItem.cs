@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class AdrenalinaItem : Item
+{
+    protected int hp_restore_amount = 1;
+
+    public override bool Use()
+	{
+        return true;
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class CraftRequirement : MonoBehaviour {
+	
+	public Item neededObject;	
+	public int neededObjectQuantity;
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class LadderItem : Item
+{
+	public AudioClip audioPick;
+
+	public override AudioClip GetAudioPick() 
+	{
+		return audioPick;
+	}
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class LinternaController : MonoBehaviour 
+{
+	// Use this for initialization
+	void Start () 
+	{
+	
+	}
+
+	public void ChangeLanternState()
+	{
+
+		Light luz = GameObject.FindGameObjectWithTag("luz_linterna").GetComponent<Light>();
+		luz.enabled = !luz.enabled;
+	}
+}

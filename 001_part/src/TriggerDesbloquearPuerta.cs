@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class TriggerDesbloquearPuerta : Triggers {
+	
+	public GameObject puerta;
+	
+	public GameObject objeto;
+	
+	void OnTriggerEnter( Collider other ) {
+		if ( other.gameObject == this.objeto ) {
+			puerta.GetComponent<Puerta_x>().locked = false;
+		}
+	}
+	
+}

@@ -1,0 +1,62 @@
+using UnityEngine;
+
+public class TriggerFogAmbiente : Triggers {
+	
+	private bool usado;
+	
+	private bool activado;
+	
+	private float tiempoActivado;
+	
+	public bool cambiarFog = true;
+	
+	[HideIfNotSet("cambiarFog")]
+	public Color colorFog = Color.black;
+	
+	public bool cambiarAmbient = true;
+	
+	[HideIfNotSet("cambiarAmbient")]
+	public Color colorAmbient = Color.black;
+	
+	public float duracion = 1;
+	
+	public float fogDensity = 0.05f;
+	
+	public float delay = 1;
+	
+	void OnTriggerEnter( Collider other ) {
+		if ( !usado && other.tag == "Player" ) {
+			
+			tiempoActivado = Time.time;
+			activado = true;
+			usado = true;
+			
+		}
+	}
+	
+	void Update() {
+		if ( !activado ) return;
+		
+		if ( ( this.cambiarFog == false ) && ( this.cambiarAmbient == false ) )
+			return;
+		
+		if ( this.tiempoActivado + delay > Time.time )
+			return;
+		
+		if ( this.cambiarFog ) {
+			RenderSettings.fogColor = Color.Lerp( RenderSettings.fogColor, this.colorFog, Time.deltaTime / duracion );
+			RenderSettings.fogDensity = Mathf.Lerp ( RenderSettings.fogDensity, this.fogDensity, Time.deltaTime / duracion );
+		}
+		
+		if ( this.cambiarAmbient ) {
+			RenderSettings.ambientLight = Color.Lerp( RenderSettings.ambientLight, this.colorAmbient, Time.deltaTime / duracion );
+			GameObject.FindGameObjectWithTag("scripts").GetComponent<Truenos>().ambientLightColor = Color.Lerp( RenderSettings.ambientLight, this.colorAmbient, Time.deltaTime / duracion );
+		}
+				
+		if ( Time.time > this.tiempoActivado + this.duracion + delay ) {
+			activado = false;
+		}
+		
+	}
+	
+}

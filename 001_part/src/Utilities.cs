@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public static class Utilities {
+
+	public static string ColorToHex(Color32 color)
+	{
+		 string hex = color.r.ToString("X2") + color.g.ToString("X2") + color.b.ToString("X2") + color.a.ToString("X2");
+     	 return hex;
+	}
+
+	public static Color HexToColor(string hex)
+	{
+		byte r = byte.Parse(hex.Substring(0,2), System.Globalization.NumberStyles.HexNumber);
+		byte g = byte.Parse(hex.Substring(2,2), System.Globalization.NumberStyles.HexNumber);
+		byte b = byte.Parse(hex.Substring(4,2), System.Globalization.NumberStyles.HexNumber);
+		return new Color32(r,g,b,255);
+	}
+}
