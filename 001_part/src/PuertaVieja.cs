@@ -7,6 +7,25 @@ using UnityEngine;
 	eDoorCrank
 }
 
+[System.Serializable]
+public class puerta_variables {
+	
+	public bool picklock;
+	
+	public bool showBarLock;
+	
+	public float rotationBar = 150;
+	
+	public float picklockSteps;
+	
+	public Texture2D barGUIBack;
+	
+	public Texture2D barGUIBar;
+	
+	public Texture2D barGUIOver;
+	
+}
+
 
 public class Puerta_x : MonoBehaviour 
 {
