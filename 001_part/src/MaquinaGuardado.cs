@@ -77,8 +77,15 @@ public class MaquinaGuardado : MonoBehaviour {
 			// The panel is scaled to 1/1.2 and centred: a 600-pixel texture becomes 500 wide, at x
 			// = (1280 - 500) / 2 = 390 on a 1280-wide screen.
 			GUI.Box(new Rect((Screen.width - (maquinaGUI.width/1.2f))/2, 10, maquinaGUI.width/1.2f, maquinaGUI.height/1.2f), maquinaGUI);
-			GUI.Button(new Rect((Screen.width - (saveBtn.width*0.9f))/2, 230, saveBtn.width*0.9f, saveBtn.height*0.9f), saveBtn);
-			GUI.Button(new Rect((Screen.width - (loadBtn.width*0.9f))/2, 290, loadBtn.width*0.9f, loadBtn.height*0.9f), loadBtn);
+			Inventory inventario = GameObject.FindGameObjectWithTag("scripts").GetComponent<Inventory>();
+			if(GUI.Button(new Rect((Screen.width - (saveBtn.width*0.9f))/2, 230, saveBtn.width*0.9f, saveBtn.height*0.9f), saveBtn)){
+				inventario.GuardarItems();
+				inventario.GuardarCollItems();
+			}
+			if(GUI.Button(new Rect((Screen.width - (loadBtn.width*0.9f))/2, 290, loadBtn.width*0.9f, loadBtn.height*0.9f), loadBtn)){
+				inventario.CargarItems();
+				inventario.CargarCollItems();
+			}
 			if(GUI.Button(new Rect((int)(Screen.width - backBtn.width)/2, 380, backBtn.width, backBtn.height),backBtn)){
 				exit = true;
 			}

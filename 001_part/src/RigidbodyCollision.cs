@@ -31,6 +31,8 @@ public class RigidbodyCollision : MonoBehaviour
 			    collisionSource.pitch = Random.Range(1f, 1.5f) + pitch;
 			    
 			    audio.PlayOneShot (snd);
+			    foreach (GameObject enemy in GetEnemiesNearSound(transform.position))
+				    enemy.SendMessage("SoundDetected", transform.position, SendMessageOptions.DontRequireReceiver);
 		    }
 	    }	
     }

@@ -306,7 +306,7 @@ namespace UnityEngine
 			c.go = this;
 			c.name = name;
 			components.Add(c);
-			if (activeInHierarchy) Scene.Wake(c);
+			if (activeInHierarchy && !Scene.loading) Scene.Wake(c);
 			return c;
 		}
 

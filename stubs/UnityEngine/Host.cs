@@ -51,6 +51,19 @@ namespace UnityEngine
 			UnityEngine.Random.rng = new System.Random(1);
 		}
 
+		/// <summary>Builds objects as a scene loads: every object exists before the first Awake, then each wakes in order.</summary>
+		public static void Build(Action build)
+		{
+			bool outer = !Scene.loading;
+			Scene.loading = true;
+			try { build(); }
+			finally { if (outer) Scene.loading = false; }
+			if (!outer) return;
+			foreach (GameObject go in Scene.objects.ToArray())
+				if (!go.destroyed && go.activeInHierarchy)
+					foreach (Component c in go.components.ToArray()) if (!c.destroyed) Scene.Wake(c);
+		}
+
 		/// <summary>Runs one frame of the given length in seconds (unscaled).</summary>
 		public static void Frame(float seconds = 1 / 60f) { Scene.Frame(seconds); }
 		public static void Frames(int count, float seconds = 1 / 60f) { for (int i = 0; i < count; i++) Scene.Frame(seconds); }

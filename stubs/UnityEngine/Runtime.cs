@@ -15,6 +15,7 @@ namespace UnityEngine
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<Object> pendingDestroy = new List<Object>();
 		internal static string pendingLevel;
+		internal static bool loading;
 		internal static AsyncOperation pendingAsync;
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 		static readonly Dictionary<string, Type> types = new Dictionary<string, Type>();
@@ -255,7 +256,7 @@ namespace UnityEngine
 			if (index < 0) { Host.Levels.Add(level); index = Host.Levels.Count - 1; }
 			Application.level = index;
 			Application.levelName = level;
-			if (Host.FillLevel != null) Host.FillLevel(level);
+			if (Host.FillLevel != null) Host.Build(() => Host.FillLevel(level));
 			Broadcast("OnLevelWasLoaded", index, true, false);
 		}
 
@@ -266,6 +267,7 @@ namespace UnityEngine
 			pendingDestroy.Clear();
 			pendingLevel = null;
 			pendingAsync = null;
+			loading = false;
 		}
 	}
 
@@ -436,7 +438,11 @@ namespace UnityEngine
 		public static void Log(object message) { Host.Write("Log", message); }
 		public static void Log(object message, Object context) { Host.Write("Log", message); }
 		public static void LogError(object message, Object context) { Host.Write("Error", message); }
-		internal static void LogException(Exception e) { Host.Write("Exception", e); }
+		internal static void LogException(Exception e)
+		{
+			string at = (e.StackTrace ?? "").Split('\n').Select(l => l.Trim()).FirstOrDefault(l => l.Length > 0) ?? "";
+			Host.Write("Exception", e.GetType().Name + ": " + e.Message + " " + at);
+		}
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 	}
 }

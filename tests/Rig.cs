@@ -1,0 +1,134 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+// Builds what a level's scene holds for the scripts: objects with the tags and names they look up,
+// the player's rig, and blank art in every texture, sound and skin slot, as the inspector would fill it.
+public class Rig
+{
+	public GameObject Scripts, Player, Camera, Floor;
+	public Inventory Inventory;
+	public Player PlayerScript;
+
+	public static GameObject Make(string name, string tag = null, GameObject parent = null, Vector3 position = default(Vector3))
+	{
+		GameObject go = new GameObject(name);
+		if (tag != null) go.tag = tag;
+		if (parent != null) go.transform.parent = parent.transform;
+		go.transform.position = position;
+		return go;
+	}
+
+	public static T Add<T>(GameObject go) where T : Component
+	{
+		T c = go.GetComponent<T>() ?? go.AddComponent<T>();
+		Fill(c);
+		return c;
+	}
+
+	// Blank art and skins in the slots the inspector would have filled.
+	public static void Fill(object c)
+	{
+		for (Type t = c.GetType(); t != null && t.Assembly != typeof(GameObject).Assembly; t = t.BaseType)
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			{
+				if (f.GetValue(c) != null) continue;
+				if (f.FieldType == typeof(Texture) || f.FieldType == typeof(Texture2D)) f.SetValue(c, Host.Texture(f.Name));
+				else if (f.FieldType == typeof(AudioClip)) f.SetValue(c, Host.Clip(f.Name, 1f));
+				else if (f.FieldType == typeof(GUISkin)) f.SetValue(c, new GUISkin());
+				else if (f.FieldType == typeof(Font)) f.SetValue(c, new Font());
+				else if (f.FieldType == typeof(Texture2D[]) || f.FieldType == typeof(Texture[])) f.SetValue(c, Enumerable.Range(0, 4).Select(i => Host.Texture(f.Name + i)).ToArray());
+				else if (f.FieldType.IsArray && f.FieldType.GetElementType().Assembly == typeof(Inventory).Assembly) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+				else if (f.FieldType.IsClass && f.FieldType.GetCustomAttribute<SerializableAttribute>() != null && f.FieldType.Assembly == typeof(Inventory).Assembly && f.FieldType.GetConstructor(Type.EmptyTypes) != null)
+				{
+					object v = Activator.CreateInstance(f.FieldType);
+					Fill(v);
+					f.SetValue(c, v);
+				}
+			}
+	}
+
+	public static Item MakeItem(string name, string id, string tag, Vector3 position = default(Vector3), bool stackable = false)
+	{
+		GameObject go = Make(name, tag, null, position);
+		go.AddComponent<BoxCollider>();
+		go.AddComponent<MeshRenderer>();
+		Item item = Add<Item>(go);
+		item.id = id;
+		item.stackable = stackable;
+		return item;
+	}
+
+	// The player's rig of jobs.md: "_Scripts", the "01_Main Camera" controller and its camera, standing on a floor.
+	public static Rig Build(Action more = null)
+	{
+		Rig r = new Rig();
+		Host.Build(() =>
+		{
+			r.Floor = Make("Floor", null, null, new Vector3(0, -0.5f, 0));
+			r.Floor.transform.localScale = new Vector3(200, 1, 200);
+			r.Floor.AddComponent<BoxCollider>();
+
+			r.Scripts = Make("_Scripts", "scripts");
+			r.Inventory = Add<Inventory>(r.Scripts);
+			Item empty = MakeItem("Empty", "0", "Untagged", new Vector3(0, -50, 0));
+			r.Inventory.emptyItem = empty;
+			Add<PauseMenu>(r.Scripts);
+			Add<inventarioRapido>(r.Scripts);
+			Add<RecetasContainer>(r.Scripts);
+			Add<Language>(r.Scripts);
+			Add<audioGUI>(r.Scripts);
+			Add<DebugEscena>(r.Scripts);
+			Add<Truenos>(r.Scripts).enabled = false;
+			Add<GodMode>(r.Scripts);
+			Add<MessengerHelper>(Make("MessengerHelper"));
+
+			r.Player = Make("01_Main Camera", "Player", null, new Vector3(0, 1, 0));
+			Add<CharacterController>(r.Player);
+			Add<CharacterMotor>(r.Player);
+			Add<MouseLook>(r.Player);
+			Add<Agacharse>(r.Player);
+			Add<Animation>(r.Player);
+			PlayerControls controls = Add<PlayerControls>(r.Player);
+			Add<FootstepSound>(r.Player);
+			Add<Music>(r.Player);
+			Add<AudioSource>(r.Player);
+
+			r.Camera = Make("Main Camera", "MainCamera", r.Player, new Vector3(0, 1.6f, 0));
+			Add<Camera>(r.Camera);
+			Add<AudioSource>(r.Camera);
+			Add<Crosshair>(r.Camera);
+			r.PlayerScript = Add<Player>(r.Camera);
+			Add<MouseLook>(r.Camera);
+			Add<CameraFade>(r.Camera);
+			foreach (Type effect in new[] { typeof(Bloom), typeof(BloomAndLensFlares), typeof(BlurEffect), typeof(ColorCorrectionCurves), typeof(ContrastEnhance), typeof(MotionBlur), typeof(NoiseAndGrain), typeof(Tonemapping), typeof(TwirlEffect), typeof(Vignetting) })
+				((Behaviour)r.Camera.AddComponent(effect.Name)).enabled = false;
+			Add<Breathing>(r.Camera);
+			Add<mascaraGas>(r.Camera);
+			Add<ShowInfo>(r.Camera);
+			Add<DragObject_Camera>(r.Camera);
+			Add<SoundEvent>(r.Camera);
+
+			GameObject linterna = Make("Linterna", "linterna", r.Camera);
+			Add<Animation>(linterna);
+			Add<Light>(Make("luz_linterna", "luz_linterna", linterna));
+			GameObject zippo = Make("Zippo", "zippo", r.Camera);
+			Add<Animation>(zippo);
+			Add<Light>(Make("luz_zippo", "luz_zippo", zippo));
+			Add<ParticleSystem>(Make("particle_zippo", null, zippo));
+			Add<ParticleSystem>(Make("Vaho_boca", null, r.Camera));
+			controls.anim = r.Player.animation;
+			foreach (string arm in new[] { "brazoRender", "brazoRender2", "brazoCamisa", "brazoCamisa2" })
+			{
+				GameObject part = Make(arm, null, r.Camera);
+				part.AddComponent<SkinnedMeshRenderer>();
+				typeof(PlayerControls).GetField(arm).SetValue(controls, part);
+			}
+			controls.zippo = zippo;
+			controls.linterna = linterna;
+			if (more != null) more();
+		});
+		return r;
+	}
+}
