@@ -33,7 +33,7 @@ public class Rig
 		for (Type t = c.GetType(); t != null && t.Assembly != typeof(GameObject).Assembly; t = t.BaseType)
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 			{
-				if (f.GetValue(c) != null) continue;
+				if (f.GetValue(c) != null || f.IsDefined(typeof(HideInInspector)) || !(f.IsPublic || f.IsDefined(typeof(SerializeField)))) continue;
 				if (f.FieldType == typeof(Texture) || f.FieldType == typeof(Texture2D)) f.SetValue(c, Host.Texture(f.Name));
 				else if (f.FieldType == typeof(AudioClip)) f.SetValue(c, Host.Clip(f.Name, 1f));
 				else if (f.FieldType == typeof(GUISkin)) f.SetValue(c, new GUISkin());
@@ -49,12 +49,13 @@ public class Rig
 			}
 	}
 
-	public static Item MakeItem(string name, string id, string tag, Vector3 position = default(Vector3), bool stackable = false)
+	public static Item MakeItem(string name, string id, string tag, Vector3 position = default(Vector3), bool stackable = false) { return MakeItem<Item>(name, id, tag, position, stackable); }
+	public static T MakeItem<T>(string name, string id, string tag, Vector3 position = default(Vector3), bool stackable = false) where T : Item
 	{
 		GameObject go = Make(name, tag, null, position);
 		go.AddComponent<BoxCollider>();
 		go.AddComponent<MeshRenderer>();
-		Item item = Add<Item>(go);
+		T item = Add<T>(go);
 		item.id = id;
 		item.stackable = stackable;
 		return item;
@@ -96,6 +97,7 @@ public class Rig
 			Add<AudioSource>(r.Player);
 
 			r.Camera = Make("Main Camera", "MainCamera", r.Player, new Vector3(0, 1.6f, 0));
+			r.Camera.transform.localPosition = new Vector3(0, 0.6f, 0);
 			Add<Camera>(r.Camera);
 			Add<AudioSource>(r.Camera);
 			Add<Crosshair>(r.Camera);
@@ -131,4 +133,38 @@ public class Rig
 		});
 		return r;
 	}
+}
+
+// Each test starts from a reset scene with its own data folder and no listeners left from another.
+[Xunit.Collection("scene")]
+public abstract class SceneTest
+{
+	// In front of the camera, within the Use ray's reach.
+	public static readonly Vector3 InReach = new Vector3(0, 1.6f, 1.5f);
+
+	protected SceneTest()
+	{
+		Host.Reset();
+		Host.DataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "scene-test-" + Guid.NewGuid().ToString("N"));
+		Messenger.Cleanup();
+		SimpleEnemyAIBehavior.on = true;
+		SimpleEnemyAIBehavior.visualAngle = 90f;
+		SimpleEnemyAIBehavior.inSight = false;
+	}
+
+	// A button or key pressed for one frame, then released for one.
+	public static void Press(string name)
+	{
+		Host.Tap(name);
+		Host.Frame();
+		Host.Frame();
+	}
+
+	public static void Click(string what, int button = 0)
+	{
+		Xunit.Assert.True(Host.ClickOn(what, button), "nothing drawn as " + what);
+		Host.Frame();
+	}
+
+	public static string Shown { get { return string.Join(" | ", Host.Texts); } }
 }

@@ -131,7 +131,7 @@ namespace UnityEngine
 			Vector2 b = matrix.Apply(new Vector2(o.x + r.x + r.width, o.y + r.y + r.height));
 			drawn.Add(new Host.GUIItem
 			{
-				Kind = kind, Text = text, Texture = tex == null ? null : tex.name, Style = style == null ? null : style.styleName,
+				Kind = kind, Text = text, Texture = tex != null ? tex.name : style != null && style.normal.background != null ? style.normal.background.name : null, Style = style == null ? null : style.styleName,
 				X = Math.Min(a.x, b.x), Y = Math.Min(a.y, b.y), W = Math.Abs(b.x - a.x), H = Math.Abs(b.y - a.y), Color = color,
 			});
 		}
