@@ -667,8 +667,9 @@ public class Inventory : MonoBehaviour {
 		{
 			
 			// para mostrar de mas reciente a mas antiguo, efecto trucho
-			tape_list.Reverse();
-			foreach (Tape it in tape_list)
+			List<Tape> recientes = new List<Tape>(tape_list);
+			recientes.Reverse();
+			foreach (Tape it in recientes)
 			{
 				// Obtenemos los datos de la tarjeta
 				string date = it.GetOutputDateTime();

@@ -20,7 +20,7 @@ public class Subtitulos : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if(Time.time >= timeAppear && Time.time <= timeDisappear){
+		if(Time.time < timeAppear || Time.time > timeDisappear){
 			texto = null;
 		}
 		

@@ -123,8 +123,8 @@ public class Tape : MonoBehaviour
             {
                 subtitulos = GameObject.FindGameObjectWithTag("MainCamera").AddComponent<Subtitulos>();
                 subtitulos.texto = Language.Instance.Subtitulo(id, subId, "text");
-                subtitulos.timeAppear = float.Parse(Language.Instance.Subtitulo(id, subId, "begin"));
-                subtitulos.timeDisappear = float.Parse(Language.Instance.Subtitulo(id, subId, "end"));
+                subtitulos.timeAppear = timePlay + float.Parse(Language.Instance.Subtitulo(id, subId, "begin"));
+                subtitulos.timeDisappear = timePlay + float.Parse(Language.Instance.Subtitulo(id, subId, "end"));
             }
             else
             {
