@@ -10,6 +10,10 @@ public class Rig
 	public GameObject Scripts, Player, Camera, Floor;
 	public Inventory Inventory;
 	public Player PlayerScript;
+	// The lighter and lantern pickups the hand swaps with the inventory.
+	public ZippoItem Zippo;
+	public LinternaItem Linterna;
+	public Light LuzLinterna;
 
 	public static GameObject Make(string name, string tag = null, GameObject parent = null, Vector3 position = default(Vector3))
 	{
@@ -91,7 +95,6 @@ public class Rig
 			Add<MouseLook>(r.Player);
 			Add<Agacharse>(r.Player);
 			Add<Animation>(r.Player);
-			PlayerControls controls = Add<PlayerControls>(r.Player);
 			Add<FootstepSound>(r.Player);
 			Add<Music>(r.Player);
 			Add<AudioSource>(r.Player);
@@ -114,13 +117,19 @@ public class Rig
 
 			GameObject linterna = Make("Linterna", "linterna", r.Camera);
 			Add<Animation>(linterna);
-			Add<Light>(Make("luz_linterna", "luz_linterna", linterna));
+			r.LuzLinterna = Add<Light>(Make("luz_linterna", "luz_linterna", linterna));
 			GameObject zippo = Make("Zippo", "zippo", r.Camera);
 			Add<Animation>(zippo);
-			Add<Light>(Make("luz_zippo", "luz_zippo", zippo));
-			Add<ParticleSystem>(Make("particle_zippo", null, zippo));
+			GameObject fuego = Make("particle_zippo", null, zippo);
+			Add<ParticleSystem>(fuego);
+			Add<Light>(Make("luz_zippo", "luz_zippo", fuego));
+			Add<fuegoZippo>(fuego).curvaFuego = new AnimationCurve(new Keyframe(0, 1), new Keyframe(1, 1));
 			Add<ParticleSystem>(Make("Vaho_boca", null, r.Camera));
+			r.Zippo = MakeItem<ZippoItem>("Zippo pickup", "1", "zippo pickable", new Vector3(20, -20, 20));
+			r.Linterna = MakeItem<LinternaItem>("Linterna pickup", "2", "linterna pickable", new Vector3(20, -20, 22));
+			PlayerControls controls = Add<PlayerControls>(r.Player);
 			controls.anim = r.Player.animation;
+			controls.current = PlayerControls.Current.nada;
 			foreach (string arm in new[] { "brazoRender", "brazoRender2", "brazoCamisa", "brazoCamisa2" })
 			{
 				GameObject part = Make(arm, null, r.Camera);

@@ -6,6 +6,7 @@ public class AdrenalinaItem : Item
 
     public override bool Use()
 	{
+        GameObject.FindGameObjectWithTag("Player").GetComponentInChildren<Player>().setAdrenalina();
         return true;
 	}
 }

@@ -798,6 +798,13 @@ public class Player : MonoBehaviour {
 			
 	}
 	
+	public void setAdrenalina()
+	{
+		hayAdrenalina = true;
+		contadorAdrenalina = duracionAdrenalina;
+		anchoAdrenalinaActual = duracionAdrenalina * 2.5f;
+	}
+	
 	public void setEscudo(int escudo)
 	{
 		if(this.escudo + escudo <= maxEscudo)

@@ -51,7 +51,7 @@ namespace UnityEngine
 			UnityEngine.Random.rng = new System.Random(1);
 		}
 
-		/// <summary>Builds objects as a scene loads: every object exists before the first Awake, then each wakes in order.</summary>
+		/// <summary>Builds objects as a scene loads: every object exists before the first Awake, then each component wakes in the order it was added.</summary>
 		public static void Build(Action build)
 		{
 			bool outer = !Scene.loading;
@@ -59,9 +59,8 @@ namespace UnityEngine
 			try { build(); }
 			finally { if (outer) Scene.loading = false; }
 			if (!outer) return;
-			foreach (GameObject go in Scene.objects.ToArray())
-				if (!go.destroyed && go.activeInHierarchy)
-					foreach (Component c in go.components.ToArray()) if (!c.destroyed) Scene.Wake(c);
+			Component[] all = Scene.objects.Where(go => !go.destroyed && go.activeInHierarchy).SelectMany(go => go.components).OrderBy(c => c.id).ToArray();
+			foreach (Component c in all) if (!c.destroyed && c.gameObject.activeInHierarchy) Scene.Wake(c);
 		}
 
 		/// <summary>Runs one frame of the given length in seconds (unscaled).</summary>

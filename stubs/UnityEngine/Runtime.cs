@@ -212,7 +212,10 @@ namespace UnityEngine
 			while (Time.fixedAccumulator >= Time.fixedDeltaTime - 1e-6f && Time.fixedDeltaTime > 0)
 			{
 				Time.fixedAccumulator -= Time.fixedDeltaTime;
+				float frameDelta = Time.deltaTime;
+				Time.deltaTime = Time.fixedDeltaTime;
 				Broadcast("FixedUpdate", null, false, true);
+				Time.deltaTime = frameDelta;
 			}
 			foreach (MonoBehaviour b in Live().ToArray())
 				if (b.started && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) Send(b, "Update");
@@ -275,7 +278,7 @@ namespace UnityEngine
 	{
 		internal static float fixedAccumulator;
 		public static float time { get; private set; }
-		public static float deltaTime { get; private set; }
+		public static float deltaTime { get; internal set; }
 		public static float smoothDeltaTime { get; private set; }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float timeScale { get; set; } = 1f;
