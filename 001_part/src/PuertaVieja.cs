@@ -88,7 +88,6 @@ public class Puerta_x : MonoBehaviour
 				
 				if(picklock.showBarLock)
 				{
-					open=!open;
 					PickLock();
 				}
 				
@@ -321,6 +320,7 @@ public class Puerta_x : MonoBehaviour
 				picklock.showBarLock=false;
 				picklock.picklock = false;
 				openClose =true;
+				open=!open;
 
 				exit=true;
 				
