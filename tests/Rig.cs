@@ -43,7 +43,7 @@ public class Rig
 				else if (f.FieldType == typeof(GUISkin)) f.SetValue(c, new GUISkin());
 				else if (f.FieldType == typeof(Font)) f.SetValue(c, new Font());
 				else if (f.FieldType == typeof(Texture2D[]) || f.FieldType == typeof(Texture[])) f.SetValue(c, Enumerable.Range(0, 4).Select(i => Host.Texture(f.Name + i)).ToArray());
-				else if (f.FieldType.IsArray && f.FieldType.GetElementType().Assembly == typeof(Inventory).Assembly) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+				else if (f.FieldType.IsArray) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
 				else if (f.FieldType.IsClass && f.FieldType.GetCustomAttribute<SerializableAttribute>() != null && f.FieldType.Assembly == typeof(Inventory).Assembly && f.FieldType.GetConstructor(Type.EmptyTypes) != null)
 				{
 					object v = Activator.CreateInstance(f.FieldType);
@@ -98,6 +98,11 @@ public class Rig
 			Add<FootstepSound>(r.Player);
 			Add<Music>(r.Player);
 			Add<AudioSource>(r.Player);
+
+			GameObject sphere = Make("Esfera medico", "PlayerMedicoSphere", r.Player, new Vector3(0, 1, 0));
+			sphere.transform.localScale = Vector3.one * 2.2f;
+			sphere.AddComponent<SphereCollider>().isTrigger = true;
+			sphere.layer = 8;
 
 			r.Camera = Make("Main Camera", "MainCamera", r.Player, new Vector3(0, 1.6f, 0));
 			r.Camera.transform.localPosition = new Vector3(0, 0.6f, 0);

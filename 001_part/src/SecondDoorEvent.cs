@@ -33,6 +33,7 @@ public class SecondDoorEvent : MonoBehaviour {
 			Camera.main.transform.LookAt(enemyToAttract.transform.position);
 			player.GetComponentInChildren<Player>().Freeze();
 			enemyToAttract.SendMessage("SoundDetected", player.transform.position, SendMessageOptions.DontRequireReceiver);
+			GameObject.FindGameObjectWithTag("MainCamera").GetComponent<BengalaGUI>().ShowBengalaIcon();
 			ShowText messageComponent = GameObject.FindGameObjectWithTag("MainCamera").AddComponent<ShowText>();
 			messageComponent.title = Language.Instance.Func("showInfo", "Usa la bengala para stunear");
 			messageComponent.timeAppear = Time.time;
@@ -44,6 +45,7 @@ public class SecondDoorEvent : MonoBehaviour {
 	{
 		GameObject player = GameObject.FindGameObjectWithTag("Player");
 		player.GetComponentInChildren<Player>().UnFreeze();
+		GameObject.FindGameObjectWithTag("MainCamera").GetComponent<BengalaGUI>().HideBengalaIcon();
 		Quaternion cameraRotation = Camera.main.transform.rotation;
 		Quaternion playerRotation = player.transform.rotation;
 		// We want the same rotation in Y

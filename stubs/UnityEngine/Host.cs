@@ -125,7 +125,8 @@ namespace UnityEngine
 		public static Texture2D Texture(string name, int width = 64, int height = 64) { return new Texture2D { name = name, w = width, h = height }; }
 		public static MovieTexture Movie(string name) { return new MovieTexture { name = name, w = 1280, h = 720 }; }
 		public static bool IsPlaying(MovieTexture movie) { return movie.playing; }
-		public static void SetLength(AnimationState state, float seconds) { state.clipLength = seconds; }
+		/// <summary>Sets a state's clip length, and whether the clip loops (as its import settings would).</summary>
+		public static void SetLength(AnimationState state, float seconds, bool loop = false) { state.clipLength = seconds; state.loop = loop; }
 		public static LayerMask Mask(int bits) { return new LayerMask { value = bits }; }
 		public static object MaterialValue(Material material, string property) { return material.Get(property); }
 

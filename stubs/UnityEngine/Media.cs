@@ -13,6 +13,7 @@ namespace UnityEngine
 	public class AnimationState
 	{
 		internal float clipLength = 1f;
+		internal bool loop;
 		public bool enabled { get; set; }
 		public float speed { get; set; } = 1f;
 		public float time { get; set; }
@@ -66,7 +67,7 @@ namespace UnityEngine
 			else Play(animation);
 		}
 
-		// A state's time runs with scaled time; a state that reaches its end stops, and the next queued one plays.
+		// A state's time runs with scaled time; a looping state wraps, another stops at its end and the next queued one plays.
 		internal override void Advance(float dt)
 		{
 			if (!enabled) return;
@@ -74,7 +75,8 @@ namespace UnityEngine
 			{
 				if (!s.enabled) continue;
 				s.time += Time.deltaTime * s.speed;
-				if (s.time >= s.clipLength) { s.enabled = false; s.time = 0; }
+				if (s.time >= s.clipLength && s.loop) s.time %= s.clipLength;
+				else if (s.time >= s.clipLength) { s.enabled = false; s.time = 0; }
 			}
 			if (queued.Count > 0 && !states.Values.Any(s => s.enabled)) Play(queued.Dequeue());
 		}

@@ -48,9 +48,10 @@ namespace UnityEngine
 		internal override Vector3 Center { get { return center; } }
 		public bool isGrounded { get { return grounded; } }
 		public Vector3 velocity { get { return m_velocity; } }
-		// Moves by the motion as given; grounded when the move went down or was flat.
+		// Moves by the motion as given (not while disabled); grounded when the move went down or was flat.
 		public CollisionFlags Move(Vector3 motion)
 		{
+			if (!enabled) return CollisionFlags.None;
 			transform.position += motion;
 			m_velocity = Time.deltaTime > 0 ? motion / Time.deltaTime : Vector3.zero;
 			grounded = motion.y <= 0;
@@ -173,12 +174,12 @@ namespace UnityEngine
 		public bool SetDestination(Vector3 target) { m_destination = target; moving = true; return true; }
 		public void Stop() { moving = false; }
 		static Vector3 Flat(Vector3 v) { return new Vector3(v.x, 0, v.z); }
-		// Walks straight to the destination at its speed until within the stopping distance.
+		// Walks straight to the destination at its speed until just within the stopping distance, as braking leaves it.
 		internal override void Advance(float dt)
 		{
 			if (!enabled || !moving) return;
 			Vector3 to = Flat(m_destination) - Flat(transform.position);
-			float left = to.magnitude - stoppingDistance;
+			float left = to.magnitude - Math.Max(0, stoppingDistance - 0.05f);
 			if (left <= 0) return;
 			float step = Math.Min(speed * Time.deltaTime, left);
 			transform.position += to.normalized * step;

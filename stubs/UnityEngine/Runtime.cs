@@ -329,7 +329,8 @@ namespace UnityEngine
 		internal static void Reset() { held.Clear(); previous.Clear(); next.Clear(); taps.Clear(); axes.Clear(); mouse = Vector3.zero; }
 		internal static void SetMouse(Vector3 p) { mouse = p; }
 
-		public static float GetAxis(string axisName) { float v; return axes.TryGetValue(axisName, out v) ? v : 0; }
+		// An axis the host set, else a button axis: 1 while its button is held.
+		public static float GetAxis(string axisName) { float v; return axes.TryGetValue(axisName, out v) ? v : held.Contains(axisName) ? 1 : 0; }
 		public static bool GetButton(string buttonName) { return held.Contains(buttonName); }
 		public static bool GetButtonDown(string buttonName) { return held.Contains(buttonName) && !previous.Contains(buttonName); }
 		public static bool GetButtonUp(string buttonName) { return !held.Contains(buttonName) && previous.Contains(buttonName); }
