@@ -169,7 +169,14 @@ namespace UnityEngine
 
 	public class Shader : Object
 	{
-		public static Shader Find(string name) { return new Shader { name = name }; }
+		static readonly Dictionary<string, Shader> shaders = new Dictionary<string, Shader>();
+		// The same shader object for the same name, as Unity gives.
+		public static Shader Find(string name)
+		{
+			Shader s;
+			if (!shaders.TryGetValue(name, out s)) shaders[name] = s = new Shader { name = name };
+			return s;
+		}
 	}
 
 	public class Material : Object
