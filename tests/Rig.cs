@@ -174,9 +174,11 @@ public abstract class SceneTest
 		Host.Frame();
 	}
 
+	// Clicks what the GUI drew, then runs a frame more so the GUI shows what the click did.
 	public static void Click(string what, int button = 0)
 	{
 		Xunit.Assert.True(Host.ClickOn(what, button), "nothing drawn as " + what);
+		Host.Frame();
 		Host.Frame();
 	}
 
