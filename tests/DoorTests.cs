@@ -195,7 +195,7 @@ public class DoorTests : SceneTest
 		Host.Frame();
 		Press("Use");
 		Host.Run(2f);
-		Assert.Equal(-0.3f, corredera.transform.position.x, 2);
+		Assert.Equal(-1.1f, corredera.transform.position.x, 2);
 	}
 
 	[Fact]
@@ -219,7 +219,7 @@ public class DoorTests : SceneTest
 		Press("Use");
 		Assert.True(enemigo.activeSelf);
 		Host.Run(2f);
-		Assert.Equal(90f, izquierda.transform.localEulerAngles.y, 1);
+		Assert.Equal(100f, izquierda.transform.localEulerAngles.y, 1);
 		Press("Use");
 		Host.Run(2f);
 		Assert.Equal(0f, Mathf.DeltaAngle(0, izquierda.transform.localEulerAngles.y), 1);

@@ -9,10 +9,10 @@ public class ArmarioPuerta : MonoBehaviour {
 	public float velocidadAbrir = 90f;
 	public AudioClip sonido;
 
-	float objetivo;
+	protected float objetivo;
 	bool moviendo;
 
-	public void Interact(){
+	public virtual void Interact(){
 		objetivo = Mathf.Abs(Angulo()) < 1f ? anguloAbrir : 0f;
 		moviendo = true;
 		if(audio != null && sonido != null) audio.PlayOneShot(sonido);

@@ -24,6 +24,11 @@ public class Cajon : MonoBehaviour {
 		if(recorrido == objetivo) return;
 		float paso = velocidad * Time.deltaTime;
 		recorrido = Mathf.Abs(objetivo - recorrido) <= paso ? objetivo : recorrido + Mathf.Clamp(objetivo - recorrido, -paso, paso);
-		transform.localPosition = posicionCerrado + transform.localRotation * Vector3.forward * recorrido;
+		transform.localPosition = posicionCerrado + transform.localRotation * Direccion() * recorrido;
+	}
+
+	//Hacia donde sale: el cajon hacia delante
+	protected virtual Vector3 Direccion(){
+		return Vector3.forward;
 	}
 }

@@ -1,24 +1,11 @@
 using UnityEngine;
 
-//Puerta que se abre o se cierra girando; al abrirse avisa con el evento "openDoor" (FirstDoorEvent lo escucha)
-public class Puerta2 : MonoBehaviour {
+//Puerta que se abre o se cierra girando, como la de una taquilla; al abrirse avisa con el evento "openDoor" (FirstDoorEvent lo escucha)
+public class Puerta2 : ArmarioPuerta {
 
-	public float anguloAbrir = 90f;
-	//Grados por segundo
-	public float velocidadAbrir = 90f;
-	public AudioClip sonidoAbrir;
-	public AudioClip sonidoCerrar;
-
-	bool abierta;
-	float angulo;
-
-	public void Interact(){
-		abierta = !abierta;
-		if(audio != null) {
-			audio.clip = abierta ? sonidoAbrir : sonidoCerrar;
-			audio.Play();
-		}
-		if(abierta) {
+	public override void Interact(){
+		base.Interact();
+		if(objetivo != 0) {
 			try {
 				Messenger.Broadcast("openDoor", gameObject);
 			}
@@ -26,13 +13,5 @@ public class Puerta2 : MonoBehaviour {
 				Debug.Log(e.Message);
 			}
 		}
-	}
-
-	void Update(){
-		float objetivo = abierta ? anguloAbrir : 0f;
-		if(angulo == objetivo) return;
-		float paso = velocidadAbrir * Time.deltaTime;
-		angulo = Mathf.Abs(objetivo - angulo) <= paso ? objetivo : angulo + Mathf.Clamp(objetivo - angulo, -paso, paso);
-		transform.localRotation = Quaternion.Euler(new Vector3(0, angulo, 0));
 	}
 }
