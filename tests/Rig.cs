@@ -151,7 +151,7 @@ public class Rig
 
 // Each test starts from a reset scene with its own data folder and no listeners left from another.
 [Xunit.Collection("scene")]
-public abstract class SceneTest
+public abstract class SceneTest : IDisposable
 {
 	// In front of the camera, within the Use ray's reach.
 	public static readonly Vector3 InReach = new Vector3(0, 1.6f, 1.5f);
@@ -164,6 +164,11 @@ public abstract class SceneTest
 		SimpleEnemyAIBehavior.on = true;
 		SimpleEnemyAIBehavior.visualAngle = 90f;
 		SimpleEnemyAIBehavior.inSight = false;
+	}
+
+	public void Dispose()
+	{
+		if (System.IO.Directory.Exists(Host.DataPath)) System.IO.Directory.Delete(Host.DataPath, true);
 	}
 
 	// A button or key pressed for one frame, then released for one.
