@@ -19,6 +19,7 @@ namespace UnityEngine
 		}
 
 		public static readonly List<string> Log = new List<string>();
+		/// <summary>The names of the clips that audio sources played (Play and PlayOneShot), in order.</summary>
 		public static readonly List<string> Played = new List<string>();
 		public static List<string> Levels = new List<string>();
 		public static Action<string> FillLevel;

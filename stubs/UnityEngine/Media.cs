@@ -47,7 +47,6 @@ namespace UnityEngine
 			s.enabled = true;
 			s.weight = 1;
 			queued.Clear();
-			Host.Played.Add(animation);
 			return true;
 		}
 		public void CrossFade(string animation) { Play(animation); }

@@ -235,7 +235,6 @@ namespace UnityEngine
 				}
 			GUI.EndFrame();
 			EndOfFrame();
-			Input.EndFrame();
 		}
 
 		internal static void EndOfFrame()
@@ -325,7 +324,6 @@ namespace UnityEngine
 			held.UnionWith(taps);
 			taps.Clear();
 		}
-		internal static void EndFrame() { }
 		internal static void Reset() { held.Clear(); previous.Clear(); next.Clear(); taps.Clear(); axes.Clear(); mouse = Vector3.zero; }
 		internal static void SetMouse(Vector3 p) { mouse = p; }
 
