@@ -158,6 +158,14 @@ public class TapeAndCraftingTests : SceneTest
 		Assert.Equal(2, r.Inventory.GetItemQuantityById("20"));
 	}
 
+	static void SaveStation()
+	{
+		GameObject maquina = Rig.Make("Maquina", "maquinaGuardado", null, InReach);
+		maquina.AddComponent<BoxCollider>();
+		maquina.AddComponent<AudioSource>();
+		Rig.Add<MaquinaGuardado>(maquina);
+	}
+
 	[Fact]
 	public void SaveStationFreezesTimeSavesTheInventoryAndLoadBringsItBack()
 	{
@@ -165,10 +173,7 @@ public class TapeAndCraftingTests : SceneTest
 		collectableItem tornillo = null;
 		Rig r = Rig.Build(() =>
 		{
-			GameObject maquina = Rig.Make("Maquina", "maquinaGuardado", null, InReach);
-			maquina.AddComponent<BoxCollider>();
-			maquina.AddComponent<AudioSource>();
-			Rig.Add<MaquinaGuardado>(maquina);
+			SaveStation();
 			llave = Rig.MakeItem<keyItem>("Llave", "7", "keyPickable", new Vector3(9, 0, 9));
 			tornillo = Rig.MakeItem<collectableItem>("Tornillo", "20", "collectable", new Vector3(9, 0, 9), true);
 		});
@@ -200,10 +205,7 @@ public class TapeAndCraftingTests : SceneTest
 		Item llave = null;
 		Rig r = Rig.Build(() =>
 		{
-			GameObject maquina = Rig.Make("Maquina", "maquinaGuardado", null, InReach);
-			maquina.AddComponent<BoxCollider>();
-			maquina.AddComponent<AudioSource>();
-			Rig.Add<MaquinaGuardado>(maquina);
+			SaveStation();
 			llave = Rig.MakeItem<keyItem>("Llave", "7", "keyPickable", new Vector3(9, 0, 9));
 		});
 		Host.Frame();
