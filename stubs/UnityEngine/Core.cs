@@ -169,7 +169,7 @@ namespace UnityEngine
 			{
 				if (waiting is Coroutine) return ((Coroutine)waiting).done;
 				if (waiting is WaitForSeconds) return Time.time + 1e-5f >= wakeAt;
-				if (waiting is AsyncOperation) return ((AsyncOperation)waiting).isDone;
+				if (waiting is AsyncOperation) return ((AsyncOperation)waiting).done;
 				return true;
 			}
 			public void Finish()

@@ -89,7 +89,7 @@ namespace UnityEngine
 
 	public static class GUI
 	{
-		internal class Group { public Vector2 origin; public float cursor, width; public bool area; public Group parent; }
+		internal class Group { public Vector2 origin; public float cursor, width; public Group parent; }
 
 		static readonly Stack<Group> groups = new Stack<Group>();
 		static GUISkin defaultSkin = new GUISkin(), m_skin;
@@ -185,19 +185,15 @@ namespace UnityEngine
 			return leftValue + (rightValue - leftValue) * Mathf.Clamp(p.Value.x / position.width, 0, 1);
 		}
 
-		public static void BeginGroup(Rect position)
-		{
-			Vector2 o = Origin;
-			groups.Push(new Group { origin = new Vector2(o.x + position.x, o.y + position.y), width = position.width, area = true });
-		}
-		public static void EndGroup() { if (groups.Count > 0) groups.Pop(); }
+		public static void BeginGroup(Rect position) { PushLayout(position, 0); }
+		public static void EndGroup() { PopLayout(); }
 
 		internal static void PushLayout(Rect? area, float width)
 		{
 			if (area != null)
 			{
 				Vector2 o = Origin;
-				groups.Push(new Group { origin = new Vector2(o.x + area.Value.x, o.y + area.Value.y), width = area.Value.width, area = true });
+				groups.Push(new Group { origin = new Vector2(o.x + area.Value.x, o.y + area.Value.y), width = area.Value.width });
 			}
 			else
 			{

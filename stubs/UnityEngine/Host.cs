@@ -24,7 +24,6 @@ namespace UnityEngine
 		public static List<string> Levels = new List<string>();
 		public static Action<string> FillLevel;
 		public static bool DebugBuild = true;
-		public static bool Echo;
 		public static string DataPath = Path.Combine(AppContext.BaseDirectory, "PersistentData");
 		public static string ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
 
@@ -66,7 +65,6 @@ namespace UnityEngine
 
 		/// <summary>Runs one frame of the given length in seconds (unscaled).</summary>
 		public static void Frame(float seconds = 1 / 60f) { Scene.Frame(seconds); }
-		public static void Frames(int count, float seconds = 1 / 60f) { for (int i = 0; i < count; i++) Scene.Frame(seconds); }
 		/// <summary>Runs frames of the given length until that much unscaled time has passed.</summary>
 		public static void Run(float seconds, float frame = 1 / 30f) { for (float t = 0; t < seconds - 1e-4f; t += frame) Scene.Frame(frame); }
 
@@ -135,7 +133,7 @@ namespace UnityEngine
 		{
 			string line = kind + ": " + message;
 			Log.Add(line);
-			if (Echo || kind == "Exception") Console.Error.WriteLine(line);
+			if (kind == "Exception") Console.Error.WriteLine(line);
 		}
 		public static IEnumerable<string> Errors { get { return Log.Where(l => l.StartsWith("Exception") || l.StartsWith("Error")); } }
 	}

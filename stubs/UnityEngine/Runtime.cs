@@ -281,10 +281,8 @@ namespace UnityEngine
 		public static float smoothDeltaTime { get; private set; }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float timeScale { get; set; } = 1f;
-		internal static float unscaledDeltaTime;
 		internal static void Advance(float dt)
 		{
-			unscaledDeltaTime = dt;
 			deltaTime = dt * timeScale;
 			time += deltaTime;
 			smoothDeltaTime = smoothDeltaTime == 0 ? deltaTime : smoothDeltaTime * 0.8f + deltaTime * 0.2f;
@@ -343,7 +341,6 @@ namespace UnityEngine
 	{
 		internal string level;
 		internal bool done;
-		internal bool isDone { get { return done; } }
 		public bool allowSceneActivation { get; set; } = true;
 		public float progress { get { return done ? 1f : 0.9f; } }
 	}
