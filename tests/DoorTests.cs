@@ -169,7 +169,13 @@ public class DoorTests : SceneTest
 			Rig.Add<Cajon>(cajon);
 			armario = Rig.Make("Armario", "armarioPuerta", null, new Vector3(1.5f, 1.6f, 0));
 			Rig.Add<ArmarioPuerta>(armario);
-			corredera = Rig.Make("Corredera", "puertaCorredera", null, new Vector3(-1.5f, 1.6f, 0));
+			// A sliding panel in a frame turned a quarter round.
+			GameObject marco = Rig.Make("Marco", null, null, new Vector3(-1.5f, 1.6f, 0));
+			marco.transform.localEulerAngles = new Vector3(0, 90, 0);
+			corredera = Rig.Make("Corredera", "puertaCorredera", marco);
+			corredera.transform.localPosition = Vector3.zero;
+			corredera.transform.localRotation = Quaternion.identity;
+			corredera.transform.localScale = new Vector3(1.2f, 2, 0.1f);
 			Rig.Add<PuertaCorredera>(corredera);
 			foreach (GameObject g in new[] { cajon, armario, corredera }) g.AddComponent<BoxCollider>();
 		});
@@ -195,7 +201,10 @@ public class DoorTests : SceneTest
 		Host.Frame();
 		Press("Use");
 		Host.Run(2f);
-		Assert.Equal(-1.1f, corredera.transform.position.x, 2);
+		Assert.Equal(-0.4f, corredera.transform.position.z, 2);
+		Press("Use");
+		Host.Run(2f);
+		Assert.Equal(0f, corredera.transform.position.z, 2);
 	}
 
 	[Fact]

@@ -20,8 +20,15 @@ public class EnemyTests : SceneTest
 	[Fact]
 	public void AStalkerWalksToThePlayerInSightStrikesWhenNearAndTheViewDarkens()
 	{
-		GameObject monster = null;
-		Rig r = Rig.Build(() => monster = Stalker<Monster_Edward>(new Vector3(0, 1, 6)));
+		GameObject monster = null, muro = null;
+		Rig r = Rig.Build(() =>
+		{
+			monster = Stalker<Monster_Edward>(new Vector3(0, 1, 6));
+			muro = Rig.Make("Muro", null, null, new Vector3(0, 1, -3));
+			muro.transform.localScale = new Vector3(4, 4, 0.2f);
+			muro.AddComponent<BoxCollider>();
+			muro.SetActive(false);
+		});
 		r.Camera.GetComponent<MotionBlur>().blurAmount = 0;
 		r.Camera.GetComponent<TwirlEffect>().angle = 0;
 		Host.Run(0.5f);
@@ -35,6 +42,16 @@ public class EnemyTests : SceneTest
 		Assert.True(monster.GetComponent<Monster_Edward>().attacking);
 		Assert.True(monster.animation.IsPlaying("Strike"));
 		Assert.True(r.Camera.GetComponent<Breathing>().respiracion > 20);
+		Host.Run(3f);
+		Assert.True(SimpleEnemyAIBehavior.inSight);
+		Assert.True(monster.GetComponent<Monster_Edward>().attacking);
+
+		// Behind a wall, out of its sight, the chase music fades out.
+		r.Player.transform.position = new Vector3(0, 1, -6);
+		muro.SetActive(true);
+		Host.Run(3.5f);
+		Assert.False(SimpleEnemyAIBehavior.inSight);
+		Assert.False(r.Camera.audio.isPlaying);
 	}
 
 	[Fact]
@@ -106,7 +123,7 @@ public class EnemyTests : SceneTest
 		Host.Run(0.5f);
 		Assert.Same(r.Camera.transform, worm.transform.parent);
 		Assert.Equal("gritos", r.Camera.audio.clip.name);
-		Assert.Contains("Mueve el raton", Shown);
+		Assert.True(Host.Find("Mueve el raton").Color.a > 0.5f);
 		Assert.NotNull(Host.Find("raton") ?? Host.Find("raton2"));
 		Host.Run(2f);
 		Assert.Equal(2, r.PlayerScript.vida);

@@ -114,7 +114,8 @@ public class InventoryTests : SceneTest
 		Assert.Equal(2, r.Inventory.collectable_items.Count);
 		Assert.Equal("Picked up 21 ---1,0.5,0.216--- x10 ---1,1,1--- (10)", r.Camera.GetComponents<ShowText>().Last().title);
 		Host.Frame();
-		Assert.Contains(" x10 ", Shown);
+		Color marca = Host.Find(" x10 ").Color;
+		Assert.True(marca.r > marca.g && marca.g > marca.b);
 	}
 
 	[Fact]

@@ -169,9 +169,16 @@ public class MenuAndToolTests : SceneTest
 
 		Press("1");
 		Assert.Equal(Color.white, RenderSettings.ambientLight);
+		WireframeSeen seen = r.Camera.AddComponent<WireframeSeen>();
 		Press("2");
-		r.Camera.SendMessage("OnPreRender", SendMessageOptions.RequireReceiver);
-		Assert.True(GL.wireframe);
+		Assert.True(seen.wireframe);
+	}
+
+	// Sees whether the camera renders in wireframe: its OnPreRender comes after the debug camera's.
+	class WireframeSeen : MonoBehaviour
+	{
+		public bool wireframe;
+		void OnPreRender() { wireframe = GL.wireframe; }
 	}
 
 	[Fact]
@@ -201,6 +208,7 @@ public class MenuAndToolTests : SceneTest
 			d.RigidbodyCollision = true;
 			d.prefabMalTamano = DebugEscena.prefabMalTamanoD.No_Uniforme;
 			d.Editar = true;
+			d.buscarFaltaMaterial = true;
 			GameObject suelta = Rig.Make("Suelta");
 			suelta.AddComponent<RigidbodyCollision>();
 			caja = Rig.Make("Caja", null, null, InReach);
@@ -212,8 +220,10 @@ public class MenuAndToolTests : SceneTest
 		Assert.Contains(Host.Log, l => l.Contains("Suelta tiene RigidbodyCollision, pero no tiene collider"));
 		Assert.Contains(Host.Log, l => l.Contains("Caja no tiene una escala 1,1,1 y no es uniforme"));
 		Assert.DoesNotContain(Host.Log, l => l.Contains("Floor no tiene"));
+		Assert.Contains("Log: El objeto Caja no tiene material!", Host.Log);
 		Host.Frame();
 		Press("b");
+		Assert.Contains("Log: Seleccionado objeto: Caja", Host.Log);
 		Host.Press("v");
 		Host.Axis("Mouse X", 5);
 		Host.Frame();

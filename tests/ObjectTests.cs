@@ -76,6 +76,7 @@ public class ObjectTests : SceneTest
 		Rig r = Rig.Build(() =>
 		{
 			armario = Rig.Make("Armario", "arrastrar", null, new Vector3(0, 1.6f, 1f));
+			armario.transform.localScale = new Vector3(1, 1, 0.6f);
 			armario.AddComponent<BoxCollider>();
 			DragObject_Arrastrar a = Rig.Add<DragObject_Arrastrar>(armario);
 			a.moverZ = true;
@@ -105,11 +106,13 @@ public class ObjectTests : SceneTest
 		GameObject caja = null;
 		Rig r = Rig.Build(() => { caja = Box("Caja", null, new Vector3(0, 0.5f, 1)); Rig.Add<PushingRigidbodies>(GameObject.FindGameObjectWithTag("Player")); });
 		Host.Frame();
-		Host.ControllerHit(r.Player, caja.collider, new Vector3(0, 0, 1));
+		Host.Axis("Vertical", 1);
+		Host.Run(0.5f);
 		Assert.Equal(new Vector3(0, 0.4f, 2), caja.rigidbody.velocity);
+		Assert.True(r.Player.transform.position.z < 0.4f);
 		caja.rigidbody.velocity = Vector3.zero;
 		caja.rigidbody.isKinematic = true;
-		Host.ControllerHit(r.Player, caja.collider, new Vector3(0, 0, 1));
+		Host.Run(0.5f);
 		Assert.Equal(Vector3.zero, caja.rigidbody.velocity);
 	}
 

@@ -11,7 +11,15 @@ public class PlayerTests : SceneTest
 		Rig r = Rig.Build(() =>
 		{
 			FootstepSound pasos = Rig.Add<FootstepSound>(GameObject.FindGameObjectWithTag("Player"));
-			pasos.CantidadDeSonidos = new[] { new SonidosPisadas { nombreObjeto = new[] { "Floor" }, sonido = Host.Clip("pasos", 0.4f), posiblSonarSobre100 = 0 } };
+			pasos.CantidadDeSonidos = new[]
+			{
+				new SonidosPisadas { nombreObjeto = new[] { "Floor" }, sonido = Host.Clip("pasos", 0.4f), posiblSonarSobre100 = 0 },
+				new SonidosPisadas { nombreObjeto = new[] { "Chapa" }, sonido = Host.Clip("chapa", 0.4f), posiblSonarSobre100 = 0 },
+			};
+			// A metal plate in the floor, a little ahead.
+			GameObject chapa = Rig.Make("Chapa", null, null, new Vector3(0, -0.0495f, 2.5f));
+			chapa.transform.localScale = new Vector3(4, 0.1f, 1.5f);
+			chapa.AddComponent<BoxCollider>();
 		});
 		Host.Frame();
 		Host.Axis("Vertical", 1);
@@ -19,6 +27,7 @@ public class PlayerTests : SceneTest
 		float walked = r.Player.transform.position.z;
 		Assert.InRange(walked, 3f, 4.2f);
 		Assert.Contains("pasos", Host.Played);
+		Assert.Contains("chapa", Host.Played);
 
 		Host.Press("Run");
 		Host.Run(1f);
@@ -35,17 +44,23 @@ public class PlayerTests : SceneTest
 	}
 
 	[Fact]
-	public void JumpLiftsThePlayerOffTheGroundAndItLandsAgain()
+	public void JumpLiftsThePlayerOffTheGroundAndItLandsAgainWithTheirSounds()
 	{
-		Rig r = Rig.Build();
+		Rig r = Rig.Build(() => Rig.Add<FootstepSound>(GameObject.FindGameObjectWithTag("Player")).CantidadDeSonidos = new[] { new SonidosPisadas { nombreObjeto = new[] { "Floor" }, sonido = Host.Clip("pasos", 0.1f) } });
 		Host.Run(0.2f);
 		Press("Jump");
+		Assert.Single(Host.Played, "pasos");
 		Host.Frame();
 		Assert.True(r.Player.transform.position.y > 1.05f);
 		Assert.False(r.Player.GetComponent<CharacterMotor>().IsGrounded());
 		Host.Run(1.5f);
 		Assert.Equal(1f, r.Player.transform.position.y, 2);
 		Assert.True(r.Player.GetComponent<CharacterMotor>().IsGrounded());
+		// The landing sound: the footstep source at full volume and a higher pitch.
+		AudioSource pasos = r.Player.GetComponents<AudioSource>().Last();
+		Assert.True(Host.Played.Count > 1);
+		Assert.Equal(1f, pasos.volume);
+		Assert.Equal(1.2f, pasos.pitch);
 	}
 
 	[Fact]
@@ -179,13 +194,15 @@ public class PlayerTests : SceneTest
 		Rig r = Rig.Build(() => Rig.Add<LinternaController>(GameObject.FindGameObjectWithTag("Player")));
 		Light luz = r.LuzLinterna;
 		luz.enabled = false;
+		// The switch clip's event, as its asset has it.
+		Host.SetEvent(r.Player.animation["Encender-Apagar_Linterna"], 0.5f, "ChangeLanternState");
 		Host.Frame();
 		Equip(r, PlayerControls.Current.linterna);
 		Press("Lantern");
 		Assert.True(r.Player.animation.IsPlaying("Encender-Apagar_Linterna"));
 		Assert.Contains("linternaEncender", Host.Played);
-		// The animation's event switches the light, as the clip would.
-		r.Player.SendMessage("ChangeLanternState", SendMessageOptions.RequireReceiver);
+		Assert.False(luz.enabled);
+		Host.Run(0.2f);
 		Assert.True(luz.enabled);
 		float pila = r.PlayerScript.tiempoPila;
 		Host.Run(2f);
@@ -327,6 +344,10 @@ public class PlayerTests : SceneTest
 		r.Camera.GetComponent<MouseLook>().rotationY = 60;
 		Host.Axis("Vertical", 1);
 		for (int i = 0; i < 30; i++) { Host.Trigger(ladder.gameObject, r.Player.collider, "Stay"); Host.Frame(); }
-		Assert.True(r.Player.transform.position.y > 1.4f);
+		float y = r.Player.transform.position.y;
+		Assert.True(y > 1.4f);
+		Host.Axis("Vertical", 0);
+		for (int i = 0; i < 30; i++) { Host.Trigger(ladder.gameObject, r.Player.collider, "Stay"); Host.Frame(); }
+		Assert.Equal(y, r.Player.transform.position.y, 2);
 	}
 }

@@ -178,7 +178,10 @@ public class ScreensTests : SceneTest
 		GameObject door = null;
 		Rig r = Rig.Build(() =>
 		{
-			door = Rig.Make("Puerta", null, null, new Vector3(0, 1, 20));
+			// A near door: the push reaches it before the next level is ready, and waits there.
+			door = Rig.Make("Puerta", null, null, new Vector3(0, 1, 10));
+			door.transform.localScale = new Vector3(2, 2, 0.2f);
+			door.AddComponent<BoxCollider>();
 			PasilloOscuro pasillo = Rig.Add<PasilloOscuro>(GameObject.FindGameObjectWithTag("Player"));
 			pasillo.puerta = door;
 			pasillo.puertaIzquierda = Rig.Make("Izquierda");
@@ -193,10 +196,10 @@ public class ScreensTests : SceneTest
 		Host.Run(1f);
 		Assert.True(r.Player.transform.position.z > 3);
 		Assert.Null(Host.Find("controles_en"));
-		Host.Run(1.2f);
+		while (Host.LoadedLevel == "Video_Splash" && Time.time < 4) Host.Frame();
+		// The frame that lets the level in still drew the controls.
 		Assert.NotNull(Host.Find("controles_en"));
-		Assert.Equal("Video_Splash", Host.LoadedLevel);
-		Host.Run(3f);
 		Assert.Equal("01_Crows_Eye_Planta_3", Host.LoadedLevel);
+		Assert.InRange(Time.time, 2f, 2.2f);
 	}
 }

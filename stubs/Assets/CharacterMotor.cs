@@ -29,7 +29,7 @@ public class CharacterMotor : MonoBehaviour {
 	public CharacterMotorMovement movement = new CharacterMotorMovement();
 	public CharacterMotorJumping jumping = new CharacterMotorJumping();
 
-	bool grounded = true;
+	bool grounded = true, jumpPressed;
 	CharacterController controller;
 
 	void Awake() {
@@ -63,7 +63,8 @@ public class CharacterMotor : MonoBehaviour {
 		horizontal = change.magnitude <= accel ? desired : horizontal + change.normalized * accel;
 
 		float vertical = velocity.y;
-		if (grounded && canControl && jumping.enabled && Input.GetButtonDown("Jump")) {
+		// A jump pressed in the last frame is taken now, so the press frame still sees the motor grounded.
+		if (grounded && jumpPressed) {
 			vertical = (float)System.Math.Sqrt(2 * jumping.baseHeight * movement.gravity);
 			grounded = false;
 		} else if (!grounded || vertical > 0) {
@@ -72,6 +73,7 @@ public class CharacterMotor : MonoBehaviour {
 			vertical = 0;
 		}
 
+		jumpPressed = canControl && jumping.enabled && Input.GetButtonDown("Jump");
 		movement.velocity = new Vector3(horizontal.x, vertical, horizontal.z);
 		controller.Move(movement.velocity * dt);
 

@@ -13,7 +13,7 @@ namespace UnityEngine
 		internal readonly int id = nextId++;
 		internal bool destroyed;
 		string m_name = "";
-		public string name { get { return m_name; } set { m_name = value; } }
+		public virtual string name { get { return m_name; } set { m_name = value; } }
 		public int GetInstanceID() { return id; }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
@@ -72,6 +72,8 @@ namespace UnityEngine
 		internal GameObject go;
 		internal bool awoken;
 		public GameObject gameObject { get { return go; } }
+		// A component's name is its GameObject's, as in Unity.
+		public override string name { get { return go.name; } set { go.name = value; } }
 		public Transform transform { get { return go.transform; } }
 		public string tag { get { return go.tag; } set { go.tag = value; } }
 		public Animation animation { get { return go.animation; } }
@@ -304,7 +306,6 @@ namespace UnityEngine
 				if (rc.type != null && Get(rc.type) == null && !rc.type.IsAbstract) Add(rc.type);
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.go = this;
-			c.name = name;
 			components.Add(c);
 			if (activeInHierarchy && !Scene.loading) Scene.Wake(c);
 			return c;

@@ -132,7 +132,9 @@ namespace UnityEngine
 			drawn.Add(new Host.GUIItem
 			{
 				Kind = kind, Text = text, Texture = tex != null ? tex.name : style != null && style.normal.background != null ? style.normal.background.name : null, Style = style == null ? null : style.styleName,
-				X = Math.Min(a.x, b.x), Y = Math.Min(a.y, b.y), W = Math.Abs(b.x - a.x), H = Math.Abs(b.y - a.y), Color = color,
+				X = Math.Min(a.x, b.x), Y = Math.Min(a.y, b.y), W = Math.Abs(b.x - a.x), H = Math.Abs(b.y - a.y),
+				// Text is tinted by the content colour too, as Unity tints it.
+				Color = text == null ? color : new Color(color.r * contentColor.r, color.g * contentColor.g, color.b * contentColor.b, color.a * contentColor.a),
 			});
 		}
 		// The click, in the rect's own coordinates, when it falls inside; the control takes it.

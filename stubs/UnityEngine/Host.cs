@@ -114,11 +114,6 @@ namespace UnityEngine
 		{
 			target.SendMessage("OnCollision" + phase, new Collision { other = other, relative = relativeVelocity }, SendMessageOptions.DontRequireReceiver);
 		}
-		/// <summary>Tells a character controller's scripts that its move ran into a collider.</summary>
-		public static void ControllerHit(GameObject controller, Collider hit, Vector3 moveDirection)
-		{
-			controller.SendMessage("OnControllerColliderHit", new ControllerColliderHit { hit = hit, direction = moveDirection }, SendMessageOptions.DontRequireReceiver);
-		}
 
 		public static AudioClip Clip(string name, float length) { return new AudioClip { name = name, clipLength = length }; }
 		public static Texture2D Texture(string name, int width = 64, int height = 64) { return new Texture2D { name = name, w = width, h = height }; }
@@ -126,6 +121,8 @@ namespace UnityEngine
 		public static bool IsPlaying(MovieTexture movie) { return movie.playing; }
 		/// <summary>Sets a state's clip length, and whether the clip loops (as its import settings would).</summary>
 		public static void SetLength(AnimationState state, float seconds, bool loop = false) { state.clipLength = seconds; state.loop = loop; }
+		/// <summary>Puts an event in a state's clip, as the clip's asset would: the function is sent to the animated object's scripts when the state's time passes the seconds.</summary>
+		public static void SetEvent(AnimationState state, float seconds, string function) { state.events.Add(new KeyValuePair<float, string>(seconds, function)); }
 		public static LayerMask Mask(int bits) { return new LayerMask { value = bits }; }
 		public static object MaterialValue(Material material, string property) { return material.Get(property); }
 

@@ -19,6 +19,8 @@ namespace UnityEngine
 		public float time { get; set; }
 		public float length { get { return clipLength; } }
 		internal float weight;
+		// The clip's events: the function sent to the object's scripts when the state's time passes the time.
+		internal readonly List<KeyValuePair<float, string>> events = new List<KeyValuePair<float, string>>();
 	}
 
 	public class Animation : Behaviour
@@ -73,11 +75,19 @@ namespace UnityEngine
 			foreach (AnimationState s in states.Values.ToArray())
 			{
 				if (!s.enabled) continue;
+				float from = s.time;
 				s.time += Time.deltaTime * s.speed;
-				if (s.time >= s.clipLength && s.loop) s.time %= s.clipLength;
-				else if (s.time >= s.clipLength) { s.enabled = false; s.time = 0; }
+				bool ended = s.time >= s.clipLength;
+				SendEvents(s, from, ended ? float.PositiveInfinity : s.time);
+				if (ended && s.loop) { s.time %= s.clipLength; SendEvents(s, 0, s.time); }
+				else if (ended) { s.enabled = false; s.time = 0; }
 			}
 			if (queued.Count > 0 && !states.Values.Any(s => s.enabled)) Play(queued.Dequeue());
+		}
+		void SendEvents(AnimationState s, float from, float to)
+		{
+			foreach (KeyValuePair<float, string> e in s.events.ToArray())
+				if (e.Key >= from && e.Key < to) gameObject.SendMessage(e.Value, SendMessageOptions.RequireReceiver);
 		}
 	}
 
@@ -100,8 +110,9 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		bool playing, paused;
+		float m_volume = 1f;
 		public AudioClip clip { get; set; }
-		public float volume { get; set; } = 1f;
+		public float volume { get { return m_volume; } set { m_volume = Mathf.Clamp(value, 0, 1); } }
 		public float pitch { get; set; } = 1f;
 		public bool loop { get; set; }
 		public bool playOnAwake { get; set; } = true;
@@ -200,7 +211,7 @@ namespace UnityEngine
 		public Material material { get { return materials[0]; } set { materials[0] = value; } }
 		public Material[] materials
 		{
-			get { return m_materials ?? (m_materials = new[] { new Material(Shader.Find("Diffuse")) }); }
+			get { return m_materials ?? (m_materials = new[] { new Material(Shader.Find("Diffuse")) { name = "Default-Diffuse (Instance)" } }); }
 			set { m_materials = value; }
 		}
 	}

@@ -20,8 +20,12 @@ namespace UnityEngine
 		{
 			get
 			{
+				// A rotated box spans, along each world axis, the sum of its rotated half sizes.
 				Vector3 s = Vector3.Scale(transform.lossyScale, Size);
-				return new Bounds(transform.position + transform.rotation * Vector3.Scale(transform.lossyScale, Center), new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)));
+				Quaternion q = transform.rotation;
+				Vector3 x = q * new Vector3(s.x, 0, 0), y = q * new Vector3(0, s.y, 0), z = q * new Vector3(0, 0, s.z);
+				Vector3 size = new Vector3(Math.Abs(x.x) + Math.Abs(y.x) + Math.Abs(z.x), Math.Abs(x.y) + Math.Abs(y.y) + Math.Abs(z.y), Math.Abs(x.z) + Math.Abs(y.z) + Math.Abs(z.z));
+				return new Bounds(transform.position + q * Vector3.Scale(transform.lossyScale, Center), size);
 			}
 		}
 	}
@@ -48,14 +52,54 @@ namespace UnityEngine
 		internal override Vector3 Center { get { return center; } }
 		public bool isGrounded { get { return grounded; } }
 		public Vector3 velocity { get { return m_velocity; } }
-		// Moves by the motion as given (not while disabled); grounded when the move went down or was flat.
+		// Moves one world axis at a time, stopped where a solid collider (not its own) begins; what it ran into
+		// hears of it through OnControllerColliderHit. Grounded while a collider lies just under its feet.
 		public CollisionFlags Move(Vector3 motion)
 		{
 			if (!enabled) return CollisionFlags.None;
-			transform.position += motion;
-			m_velocity = Time.deltaTime > 0 ? motion / Time.deltaTime : Vector3.zero;
-			grounded = motion.y <= 0;
-			return grounded ? CollisionFlags.Below : CollisionFlags.None;
+			Vector3 start = transform.position;
+			Collider[] solid = Physics.Colliders(-1).Where(c => !c.isTrigger && !c.transform.IsChildOf(transform)).ToArray();
+			List<Collider> hits = new List<Collider>();
+			CollisionFlags flags = Step(0, motion.x, solid, hits, CollisionFlags.Sides) | Step(2, motion.z, solid, hits, CollisionFlags.Sides)
+				| Step(1, motion.y, solid, hits, motion.y > 0 ? CollisionFlags.Above : CollisionFlags.Below);
+			m_velocity = Time.deltaTime > 0 ? (transform.position - start) / Time.deltaTime : Vector3.zero;
+			float[] min = Coords(bounds.min), max = Coords(bounds.max);
+			grounded = solid.Any(c =>
+			{
+				float[] cmin = Coords(c.bounds.min), cmax = Coords(c.bounds.max);
+				return Across(0, min, max, cmin, cmax) && Across(2, min, max, cmin, cmax) && cmax[1] <= min[1] + Touch && cmax[1] >= min[1] - SkinWidth;
+			});
+			foreach (Collider c in hits)
+				gameObject.SendMessage("OnControllerColliderHit", new ControllerColliderHit { hit = c, direction = motion.normalized }, SendMessageOptions.DontRequireReceiver);
+			return flags;
+		}
+
+		const float Touch = 1e-3f, SkinWidth = 0.08f;
+		static float[] Coords(Vector3 v) { return new[] { v.x, v.y, v.z }; }
+		// The two boxes overlap across an axis by more than a touch.
+		static bool Across(int axis, float[] min, float[] max, float[] cmin, float[] cmax) { return cmin[axis] < max[axis] - Touch && cmax[axis] > min[axis] + Touch; }
+		CollisionFlags Step(int axis, float delta, Collider[] solid, List<Collider> hits, CollisionFlags flag)
+		{
+			if (delta == 0) return CollisionFlags.None;
+			float[] min = Coords(bounds.min), max = Coords(bounds.max);
+			float allowed = delta;
+			Collider hit = null;
+			foreach (Collider c in solid)
+			{
+				float[] cmin = Coords(c.bounds.min), cmax = Coords(c.bounds.max);
+				if (!Across((axis + 1) % 3, min, max, cmin, cmax) || !Across((axis + 2) % 3, min, max, cmin, cmax)) continue;
+				// Signed distance to the collider's near face; one already overlapped along the axis is not in the way.
+				float gap = delta > 0 ? cmin[axis] - max[axis] : cmax[axis] - min[axis];
+				if (delta > 0 ? gap < -Touch || gap >= allowed : gap > Touch || gap <= allowed) continue;
+				allowed = delta > 0 ? Math.Max(0, gap) : Math.Min(0, gap);
+				hit = c;
+			}
+			float[] step = new float[3];
+			step[axis] = allowed;
+			transform.position += new Vector3(step[0], step[1], step[2]);
+			if (hit == null) return CollisionFlags.None;
+			hits.Add(hit);
+			return flag;
 		}
 	}
 
@@ -125,7 +169,7 @@ namespace UnityEngine
 	{
 		const int DefaultRaycastLayers = ~(1 << 2);
 
-		static IEnumerable<Collider> Colliders(int layerMask)
+		internal static IEnumerable<Collider> Colliders(int layerMask)
 		{
 			foreach (GameObject go in Scene.objects.ToArray())
 			{

@@ -146,7 +146,6 @@ namespace UnityEngine
 				if (c is Transform || c.destroyed) continue;
 				Component copy = (Component)Activator.CreateInstance(c.GetType(), true);
 				copy.go = g;
-				copy.name = g.name;
 				g.components.Add(copy);
 				map[c] = copy;
 			}
@@ -209,14 +208,17 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in Live().ToArray())
 				if (!b.started && b.enabled && !b.destroyed) { b.started = true; Send(b, "Start"); }
 			Time.fixedAccumulator += Time.deltaTime;
+			float frameDelta = Time.deltaTime, frameTime = Time.time;
 			while (Time.fixedAccumulator >= Time.fixedDeltaTime - 1e-6f && Time.fixedDeltaTime > 0)
 			{
 				Time.fixedAccumulator -= Time.fixedDeltaTime;
-				float frameDelta = Time.deltaTime;
+				// Inside FixedUpdate the time is the fixed step's, behind the frame's by what is left to step.
+				Time.time = frameTime - Time.fixedAccumulator;
 				Time.deltaTime = Time.fixedDeltaTime;
 				Broadcast("FixedUpdate", null, false, true);
-				Time.deltaTime = frameDelta;
 			}
+			Time.time = frameTime;
+			Time.deltaTime = frameDelta;
 			foreach (MonoBehaviour b in Live().ToArray())
 				if (b.started && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) Send(b, "Update");
 			foreach (MonoBehaviour b in Live().ToArray())
@@ -226,6 +228,12 @@ namespace UnityEngine
 					foreach (Component c in go.components.ToArray()) if (!c.destroyed) c.Advance(dt);
 			foreach (MonoBehaviour b in Live().ToArray())
 				if (b.started && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy) Send(b, "LateUpdate");
+			// Each enabled camera renders: its object's enabled scripts hear of it before and after.
+			foreach (Camera cam in Object.FindObjectsOfType<Camera>())
+				if (cam.enabled)
+					foreach (string message in new[] { "OnPreRender", "OnPostRender" })
+						foreach (MonoBehaviour b in cam.GetComponents<MonoBehaviour>())
+							if (b.enabled && b.awoken) Send(b, message);
 			GUI.BeginFrame();
 			foreach (MonoBehaviour b in Live().ToArray())
 				if (b.started && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy)
@@ -276,7 +284,7 @@ namespace UnityEngine
 	public static class Time
 	{
 		internal static float fixedAccumulator;
-		public static float time { get; private set; }
+		public static float time { get; internal set; }
 		public static float deltaTime { get; internal set; }
 		public static float smoothDeltaTime { get; private set; }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
