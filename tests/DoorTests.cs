@@ -58,6 +58,7 @@ public class DoorTests : SceneTest
 		Host.Run(3f);
 		Assert.False(door.locked);
 		Assert.DoesNotContain(key, r.Inventory.inventory_items);
+		Assert.Equal(15, r.Inventory.inventory_items.Count);
 		Assert.True(Angle(door) > 260f);
 	}
 
@@ -89,6 +90,7 @@ public class DoorTests : SceneTest
 		Host.Run(3f);
 		Assert.False(door.picklock.picklock);
 		Assert.DoesNotContain(ganzua, r.Inventory.inventory_items);
+		Assert.Equal(15, r.Inventory.inventory_items.Count);
 		Assert.True(r.Player.GetComponent<CharacterMotor>().canControl);
 		Assert.True(Angle(door) > 260f);
 	}

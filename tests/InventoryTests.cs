@@ -152,6 +152,7 @@ public class InventoryTests : SceneTest
 		Host.Mouse(first.X + 50, first.Y + 50);
 		Host.Release("Fire1"); Host.Frame();
 		Assert.Same(llave, r.Inventory.inventory_items[0]);
+		Assert.Empty(Host.Errors);
 
 		Press("Inventory");
 		Assert.False(r.Inventory.activate);

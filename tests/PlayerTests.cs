@@ -281,12 +281,13 @@ public class PlayerTests : SceneTest
 			t.humo = humo;
 			t.tiempoActivado = 30;
 		});
-		Host.Frame();
+		Host.Run(10f);
 		Host.Trigger(trigger, r.Player.collider);
+		float entrada = Time.time;
 		Host.Run(8f);
 		Assert.NotNull(r.Camera.GetComponent<GlobalFog>());
 		Assert.True(r.Camera.GetComponent<MotionBlur>().enabled);
-		while (r.PlayerScript.vida == 3 && Time.time < 20) Host.Frame();
+		while (r.PlayerScript.vida == 3 && Time.time < entrada + 20) Host.Frame();
 		Assert.Equal(2, r.PlayerScript.vida);
 
 		int vida = r.PlayerScript.vida;
@@ -299,6 +300,9 @@ public class PlayerTests : SceneTest
 		Host.Run(5f);
 		Assert.Equal(vida, r.PlayerScript.vida);
 		Assert.Equal(0.1f, r.Camera.GetComponent<GlobalFog>().globalDensity);
+		// The gas ends its thirty seconds after it began.
+		while (humo.GetComponent<Humo>().activado && Time.time < 60) Host.Frame();
+		Assert.InRange(Time.time - entrada, 30f, 30.1f);
 
 		Press("UseItem");
 		Host.Run(1f);
@@ -339,6 +343,7 @@ public class PlayerTests : SceneTest
 		Host.Release("Use"); Host.Frame();
 		Assert.True(ladder.shown);
 		Assert.DoesNotContain(item, r.Inventory.inventory_items);
+		Assert.Equal(15, r.Inventory.inventory_items.Count);
 		Assert.True(ladder.transform.parent.renderer.enabled);
 
 		r.Camera.GetComponent<MouseLook>().rotationY = 60;

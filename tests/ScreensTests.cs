@@ -152,7 +152,9 @@ public class ScreensTests : SceneTest
 		r.Inventory.AddItem(1, key, false);
 		Press("Use");
 		Assert.DoesNotContain(key, r.Inventory.inventory_items);
+		Assert.Equal(15, r.Inventory.inventory_items.Count);
 		Host.Run(1.1f);
+		Assert.DoesNotContain("You need the key to go to the next floor", Shown);
 		Assert.Equal(Color.black, r.Camera.GetComponent<CameraFade>().currentScreenOverlayColor);
 		while (Host.LoadedLevel == "Video_Splash" && Time.time < 5) Host.Frame();
 		Assert.NotNull(Host.Find("LoadingScreen"));

@@ -36,6 +36,13 @@ public class TapeAndCraftingTests : SceneTest
 		Host.Run(4.5f);
 		Assert.False(tape.isPlaying());
 		Assert.DoesNotContain("Doctor", Shown);
+
+		// Played again from the recordings page, its subtitles start from the first line.
+		Press("Inventory");
+		Click("grabaciones_button_EN");
+		Click("tape_play");
+		Host.Run(1f);
+		Assert.Contains("Is it recording?", Shown);
 	}
 
 	[Fact]
@@ -188,7 +195,7 @@ public class TapeAndCraftingTests : SceneTest
 
 		r.Inventory.inventory_items[0] = r.Inventory.emptyItem;
 		r.Inventory.collectable_items.Clear();
-		tornillo.SubstractQuantity(2);
+		tornillo.SubstractQuantity(3);
 		Click("loadBtn");
 		Assert.Same(llave, r.Inventory.inventory_items[0]);
 		Assert.Equal(3, r.Inventory.GetItemQuantityById("20"));

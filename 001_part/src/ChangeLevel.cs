@@ -22,12 +22,14 @@ public class ChangeLevel : MonoBehaviour {
 			foreach(Item iteminventory in inventory.inventory_items) {
 				if(iteminventory.GetRoom() == room) {
 					locked = false;
-					inventory.inventory_items.Remove(iteminventory);
+					inventory.inventory_items[inventory.inventory_items.IndexOf(iteminventory)] = inventory.emptyItem;
 					break;
 				}
 			}
-			showinfo.timeAppear = Time.time;
-			showinfo.title = noLlave;
+			if(locked) {
+				showinfo.timeAppear = Time.time;
+				showinfo.title = noLlave;
+			}
 			entrar = false;
 			if(!locked && timeChangeLvl == Mathf.Infinity) {
 				timeChangeLvl = Time.time + 1.2f;

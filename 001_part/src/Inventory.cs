@@ -469,7 +469,7 @@ public class Inventory : MonoBehaviour {
 		if(inventory_items.Count > 0)
 		{
 			int iterador = 0;
-			foreach( Item it in inventory_items )
+			foreach( Item it in new List<Item>(inventory_items) )
 			{	
 				// Generar nueva fila
 				if (draws_in_column == elem_per_column)
@@ -805,8 +805,7 @@ public class Inventory : MonoBehaviour {
 						
 						if(!it.GetComponent<Renderer>().enabled && it.id == idPart[0]) { // Si no se ve (object Pick upS)
 							collectable_items.Add(it);
-							collectable_items[i].SubstractQuantity(collectable_items[i].quantity - 1);
-							collectable_items[i].AddQuantity(int.Parse(idPart[1]) - 1, false, false);
+							collectable_items[i].quantity = int.Parse(idPart[1]);
 							break;
 						}
 					}

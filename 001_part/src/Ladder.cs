@@ -90,7 +90,7 @@ public class Ladder : MonoBehaviour
                     {
 
                         shown = true;
-                        inventory.inventory_items.Remove(item);
+                        inventory.inventory_items[inventory.inventory_items.IndexOf(item)] = inventory.emptyItem;
                         break;
                     }
                 }

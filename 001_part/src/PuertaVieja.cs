@@ -103,7 +103,7 @@ public class Puerta_x : MonoBehaviour
 						open = false;
 						locked = false;
 						
-						inventory.inventory_items.Remove (item);//Quita los items asociados a la puerta cuando se habre
+						inventory.inventory_items[inventory.inventory_items.IndexOf (item)] = inventory.emptyItem;//Quita los items asociados a la puerta cuando se habre
 													
 						break;
 					}
@@ -327,7 +327,7 @@ public class Puerta_x : MonoBehaviour
 				foreach (Item item in inventory.inventory_items) {
 					if (item.id == "501") {				
 						picklock.showBarLock=false;
-						inventory.inventory_items.Remove (item);
+						inventory.inventory_items[inventory.inventory_items.IndexOf (item)] = inventory.emptyItem;
 						
 						break;
 					}

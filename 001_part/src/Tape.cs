@@ -57,6 +57,7 @@ public class Tape : MonoBehaviour
 			player.changeCharacterName(tapeCharacter);
             endTape = Time.time + tapeAudioSource.clip.length;
             timePlay = Time.time;
+            subId = 1;
 		}
 	}
 

@@ -15,7 +15,6 @@ public class Trigger_Humo_Verde : Triggers {
                 usado = true;
                 activado = true;
                 delay += Time.time;
-                tiempoActivado += Time.time;
             }
         }
     }
