@@ -134,6 +134,10 @@ public class PlayerTests : SceneTest
 		player.Damage(1, Vector3.zero);
 		Assert.Equal(1, player.vida);
 
+		// A killing hit is held back by the grace too.
+		player.Damage(5, Vector3.zero);
+		Assert.Equal(1, player.vida);
+		Host.Run(2.1f);
 		player.Damage(5, Vector3.zero);
 		Assert.Equal(0, player.vida);
 		Assert.False(r.Player.GetComponent<CharacterMotor>().canControl);

@@ -14,6 +14,7 @@ public class BengalaUsed : MonoBehaviour {
 	void Update () {
 		if(fleeingNow)
 		{
+			fleeingNow = false;
 			StartCoroutine(WaitNSeconds(3));	
 		}
 	}
@@ -26,7 +27,6 @@ public class BengalaUsed : MonoBehaviour {
 	IEnumerator WaitNSeconds(float timeToWait)
 	{
 		yield return new WaitForSeconds(timeToWait);
-		fleeingNow = false;
 		GetComponent<MedicoPesteController>().MakeFlee();
 	}
 }

@@ -124,6 +124,7 @@ public class CajaFuerte : MonoBehaviour {
 				Camera.main.transform.parent.GetComponent<MouseLook>().controlCamara = 1;
 				Camera.main.transform.GetComponent<MouseLook>().controlCamara = 1;
 				GameObject.FindGameObjectWithTag("scripts").GetComponent<inventarioRapido>().rotar = true;
+				GameObject.FindGameObjectWithTag("scripts").GetComponent<Truenos>().sound = true;
 				oneTime = true;
 			}
 

@@ -185,14 +185,14 @@ public class CraftingTableGUI : MonoBehaviour
 				GUILayout.EndArea();
 			
 				GUILayout.BeginArea (craftButtonArea);
-				// The button is enabled only if every requirement has at least one matching item
-				// in inventory; the loop stops at the first missing one, and a recipe with no
+				// The button is enabled only if every requirement has its needed quantity in the
+				// inventory; the loop stops at the first missing one, and a recipe with no
 				// requirements leaves the button disabled unless isTesting is set.
 				bool buttonActive = false;
 				if(recetasContainer.GetAllRecetas().Count > 0){
 					foreach (CraftRequirement craftRequirement in clickedReceta.craftRequirements)
 					{
-						if(0 < inventory.GetItemQuantityById(craftRequirement.neededObject.id))
+						if(craftRequirement.neededObjectQuantity <= inventory.GetItemQuantityById(craftRequirement.neededObject.id))
 						{
 							buttonActive = true;
 
@@ -215,10 +215,11 @@ public class CraftingTableGUI : MonoBehaviour
 						{
 							audioGUI.Instance.playAudio(sonidoCrear);
 							// Adds clickedReceta.quantity of the output item, then calls
-							// SubstractItemQuantityById once for each requirement's item id.
+							// SubstractItemQuantityById neededObjectQuantity times for each requirement's item id.
 							inventory.AddItem(clickedReceta.quantity,clickedReceta.itemToAddInInventory, true);
 							foreach(CraftRequirement craftRequirement in clickedReceta.craftRequirements)
-								inventory.SubstractItemQuantityById(craftRequirement.neededObject.id);
+								for(int i = 0; i < craftRequirement.neededObjectQuantity; i++)
+									inventory.SubstractItemQuantityById(craftRequirement.neededObject.id);
 							buttonActive = false;
 						}
 					}

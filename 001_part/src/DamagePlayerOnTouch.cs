@@ -18,7 +18,7 @@ public class DamagePlayerOnTouch : MonoBehaviour
 	
 	void OnTriggerEnter(Collider other)
 	{
-		if (canDamage)
+		if (canDamage && "Player" == other.transform.tag)
 			StartCoroutine("DamageTarget", other);
 	}
 

@@ -140,7 +140,7 @@ public class DebugEscena : MonoBehaviour
 		bool haHitado = Physics.Raycast( Camera.main.transform.position + Camera.main.transform.forward * 0.6f, Camera.main.transform.forward, out hit, 30.0f);
 		Debug.DrawRay( Camera.main.transform.position + Camera.main.transform.forward * 30.0f, Camera.main.transform.forward, Color.white);
 		if (haHitado && Input.GetKeyDown(KeyCode.B)){
-			if (hit.transform.GetComponent<MeshRenderer>() == null){
+			if (hit.transform.GetComponent<MeshRenderer>() == null && hit.transform.parent != null){
 				objeto = hit.transform.parent.gameObject;
 			}
 			else{

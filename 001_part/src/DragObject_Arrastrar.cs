@@ -58,6 +58,10 @@ public class DragObject_Arrastrar : MonoBehaviour
             source.clip = ruidoMover;
             source.volume = 0;
         }
+        else
+        {
+            source = GetComponent<AudioSource>();
+        }
     }
 
     void Update()

@@ -19,7 +19,8 @@ public class DragObject_Object : MonoBehaviour
     private Transform myTransform;
     public bool canMove = false;
     /// <summary>
-    /// moveLimit is recomputed on every step; this first value only seeds sqrMoveLimit in Start.
+    /// moveLimit is recomputed on every step, and sqrMoveLimit with it; this first value only seeds
+    /// sqrMoveLimit in Start.
     /// </summary>
     private float moveLimit = 0.05f;
     private float sqrMoveLimit;
@@ -109,8 +110,9 @@ public class DragObject_Object : MonoBehaviour
     {
         if (canMove == true)
         {
-            // Leaving contact sets the count to 5. FixedUpdate takes one off per step, so the slow
-            // mode lasts three more steps before the count reaches 1.
+            // Leaving contact sets the count to 5. From three seconds after the last contact,
+            // FixedUpdate takes one off per step, so the slow mode ends three steps later, when the
+            // count reaches 1.
             collisionCount = 5;
             collisionMoveFactor = 0.01f;
         }
@@ -118,9 +120,9 @@ public class DragObject_Object : MonoBehaviour
 
     private void FixedUpdate()
     {
-        // timeCollision is only ever set to the current Time.time, so this branch runs on every
-        // physics step, even while the object is not held.
-        if (Time.time + 3 > timeCollision)
+        // Three seconds after the last contact, each physics step takes one off the count, even
+        // while the object is not held.
+        if (Time.time > timeCollision + 3)
         {
             if (collisionCount > 0)
             {
@@ -161,6 +163,7 @@ public class DragObject_Object : MonoBehaviour
         {
             // For example, distance 1.5 gives a cap of 0.3, and 0.02 is raised to 0.01.
             moveLimit = Mathf.Clamp(distancia / 5, 0.01f, 0.5f);
+            sqrMoveLimit = moveLimit * moveLimit;
             if (componetes.Length >= 1)
             {
                 Vector3 v = targetPosition - transform.position;
@@ -186,8 +189,7 @@ public class DragObject_Object : MonoBehaviour
             }
             else if (moveVelocity.sqrMagnitude > sqrMoveLimit)
             {
-                // Steps longer than 0.05 (sqrMoveLimit, fixed in Start) are shortened to the
-                // current moveLimit.
+                // Steps longer than the current moveLimit are shortened to it.
                 moveVelocity = moveVelocity.normalized * moveLimit;
             }
 

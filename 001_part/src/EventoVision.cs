@@ -12,6 +12,7 @@ public class EventoVision : MonoBehaviour {
 	private float distanciaGrabadora;
 	private float distanciaLoops;
 	private float cantidadLoops;
+	private bool cargandoCreditos;
 
 	void Awake () {
 		DontDestroyOnLoad(transform.gameObject);
@@ -21,8 +22,8 @@ public class EventoVision : MonoBehaviour {
 
 	void OnTriggerEnter(Collider other){
 		if(!activated){
-			activated = true;
 			if(other.tag == "Player"){
+				activated = true;
 				for(int i=0; i<Loop.Length; i++){
 					source[i] = Camera.main.gameObject.AddComponent<AudioSource>(); 
 					source[i].dopplerLevel = 0;
@@ -69,7 +70,8 @@ public class EventoVision : MonoBehaviour {
 			GameObject.FindGameObjectWithTag("scripts").GetComponent<inventarioRapido>().canUse = false;
 			GameObject.FindGameObjectWithTag("scripts").GetComponent<Inventory>().canOpen = false;
 			GameObject.FindGameObjectWithTag("scripts").GetComponent<Inventory>().activate = false;
-		}else if(Time.timeScale != 0){
+		}else if(Time.timeScale != 0 && !cargandoCreditos){
+			cargandoCreditos = true;
 			StartCoroutine(CargarCreditos(1));
 			Camera.main.GetComponent<CameraFade>().StartFade(Color.black, 1);
 		}

@@ -219,13 +219,14 @@ public class Inventory : MonoBehaviour {
 				foreach (Item it in inventory_items){
 					if(it.id == "0") { // si es un recuadro vacio
 						inventory_items[inventory_items.IndexOf(it)] = item;
+						item.quantity = quantity;
 						break;
 					}
 				}
 
 				if(showTextItem) {
 					ShowText text = GameObject.FindGameObjectWithTag("MainCamera").AddComponent<ShowText>();
-					text.title = Language.Instance.Func("conf", "Recogido ") + item.name + " x1";
+					text.title = Language.Instance.Func("conf", "Recogido ") + item.name + " x" + quantity;
 					text.timeAppear = Time.time;
 				}
 			}
@@ -502,7 +503,7 @@ public class Inventory : MonoBehaviour {
 				if(myRect.Contains(Event.current.mousePosition)) {
 					GUI.Label (new Rect(25 + (Screen.width - info_width) / 2, info_height + (210 + slots_height/2) - heightInventoryMinus, 454, 100), it.GetDescription(), "item_description");
 
-					if(Input.GetButtonUp("Fire1") && !itemChanged) {
+					if(Input.GetButtonUp("Fire1") && !itemChanged && itemDragged != -1) {
 						Item aux = inventory_items[iterador];
 						inventory_items[iterador] = inventory_items[itemDragged];
 						inventory_items[itemDragged] = aux;
@@ -805,7 +806,7 @@ public class Inventory : MonoBehaviour {
 						
 						if(!it.GetComponent<Renderer>().enabled && it.id == idPart[0]) { // Si no se ve (object Pick upS)
 							collectable_items.Add(it);
-							collectable_items[i].quantity = int.Parse(idPart[1]);
+							it.quantity = int.Parse(idPart[1]);
 							break;
 						}
 					}

@@ -97,7 +97,7 @@ public class Item : MonoBehaviour
 
     void Update()
     {
-        if (activadoObjeto && !objetoActivar.activeSelf)
+        if (activadoObjeto && objetoActivar != null && !objetoActivar.activeSelf)
         {
             objetoActivar.SetActive(true);
         }

@@ -107,6 +107,8 @@ public class Ladder : MonoBehaviour
 
 	void OnTriggerStay(Collider other)
 	{
+		if (!shown)
+			OnTriggerEnter(other);
 		if ("Player" == other.gameObject.tag)
 		{
 			canClimb = true;

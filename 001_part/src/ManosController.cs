@@ -21,14 +21,15 @@ public class ManosController : MonoBehaviour {
 	IEnumerator GolpearLinterna()
 	{
 		Debug.Log("entro");
-		// Repeats three times, waiting a random 0.1 to 0.5 seconds with the light disabled, and
-		// leaves it enabled at the end.
+		// Repeats three times, waiting a random 0.1 to 0.5 seconds with the light disabled and as
+		// long again with it enabled, and leaves it enabled at the end.
 		for(int i = 0; i<3 ; i++)
 		{
 			timeOff = Random.Range(0.1f, 0.5f);
 			luz.enabled = false;
 			yield return new WaitForSeconds(timeOff);
 			luz.enabled = true;
+			yield return new WaitForSeconds(timeOff);
 		}
 	}
 

@@ -28,6 +28,7 @@ public class MaquinaGuardado : MonoBehaviour {
 	}
 			
 	void Update () {	
+		inventory = GameObject.FindGameObjectWithTag("scripts").GetComponent<Inventory>().activate;
 		if(activate && !inventory && oneTime){
 			// While the pause menu is paused, opening is skipped and retried on each later frame.
 			if(GameObject.FindGameObjectWithTag("scripts").GetComponent<PauseMenu>().paused  == true)

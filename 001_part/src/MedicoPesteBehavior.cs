@@ -152,10 +152,15 @@ public class MedicoPesteBehavior : MonoBehaviour
 				Camera.main.audio.volume = 1;
 				return;
 			}else{
-				// Fades the music by 0.01 per frame while this branch runs; from full volume that
-				// takes 100 frames.
+				// Fades the music by 0.01 per frame, here and then in the branch below; from full
+				// volume that takes 100 frames.
 				Camera.main.audio.volume-= 0.01f;
 			}//End if
+		}
+		else if (!playerNear && Camera.main.audio.clip == musicTension)
+		{
+			// The fade goes on after chasedPlayer is cleared, until the music is silent.
+			Camera.main.audio.volume-= 0.01f;
 		}
 		//Si ha llegado a su destino o si ha perdido de vista al jugador
 		if (ReachedDestination(distanceToWaypoint) || chasedPlayer)
@@ -220,7 +225,7 @@ public class MedicoPesteBehavior : MonoBehaviour
 	
 	/// <summary>
 	/// Returns true while still waiting; when the wait ends, or is zero, it clears chasedPlayer,
-	/// which ends the music fade and the forced waypoint step.
+	/// which ends the forced waypoint step.
 	/// </summary>
 	private bool WaitBetweenWaypoints()
 	{

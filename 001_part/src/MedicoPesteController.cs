@@ -117,6 +117,7 @@ public class MedicoPesteController : MonoBehaviour {
 	public void MakeFlee()
 	{
 		fleeing = true;
+		nav.Resume ();
 	}
 
 
@@ -360,6 +361,7 @@ public class MedicoPesteController : MonoBehaviour {
 		if (stunTimer >= stunTime) {
 			stunned = false;
 			stunTimer = 0f;
+			nav.Resume ();
 		}
 	}
 }

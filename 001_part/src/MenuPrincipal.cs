@@ -42,8 +42,8 @@ public class MenuPrincipal : MonoBehaviour {
 	void Update() {
 		if(alphaStartGame) color.a-=0.05f;
 		else {
-			if(Time.time > 15 && color.a != 1) {
-				if(color.a<1) color.a = Time.time - 15;
+			if(Time.timeSinceLevelLoad > 15 && color.a != 1) {
+				if(color.a<1) color.a = Time.timeSinceLevelLoad - 15;
 			}
 			else {
 				if(spacePressed && color.a<1) color.a += 0.1f;

@@ -77,7 +77,7 @@ public class Music : MonoBehaviour {
 				}
 			}
 			sourceMusic.Play();
-			randomTime = Random.Range(300,900);
+			randomTime = Time.time + Random.Range(300,900);
 		}
 	
 		// Fade de entrada de la musica

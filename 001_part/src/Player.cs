@@ -563,7 +563,7 @@ public class Player : MonoBehaviour {
 		GUI.depth = -100;
 		GUI.color = new Color(0.7f, 0.7f, 0.7f, 1);
 
-		anchoPastillaVida = 122 / maxVida;
+		anchoPastillaVida = 122f / maxVida;
 		
 		float nextAnchoVidaActual = vida * anchoPastillaVida;
 		
@@ -642,7 +642,7 @@ public class Player : MonoBehaviour {
 			}
 			
 		 }else{
-			if(vida > 0)
+			if(vida > 0 && tiempoUltimoDano < Time.time)
 			{
 
 				if(vida - damage <= 0)

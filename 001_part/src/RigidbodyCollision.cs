@@ -24,6 +24,8 @@ public class RigidbodyCollision : MonoBehaviour
                 collisionSource.maxDistance = minDistance + 2.0f;
                 collisionSource.priority = 10;
 		    }
+		    else
+			    collisionSource = GetComponent<AudioSource>();
 		    
 		    if (collisionSource != null)
 		    {

@@ -49,8 +49,8 @@ public class SecondDoorEvent : MonoBehaviour {
 		Quaternion cameraRotation = Camera.main.transform.rotation;
 		Quaternion playerRotation = player.transform.rotation;
 		// We want the same rotation in Y
-		Camera.main.transform.rotation = new Quaternion(0, cameraRotation.y, cameraRotation.z, cameraRotation.w);
+		Camera.main.transform.rotation = Quaternion.Euler(new Vector3(0, cameraRotation.eulerAngles.y, cameraRotation.eulerAngles.z));
 		// We need only the rotation in the X
-		player.transform.rotation = new Quaternion(playerRotation.x, playerRotation.y, 0,  playerRotation.w);
+		player.transform.rotation = Quaternion.Euler(new Vector3(playerRotation.eulerAngles.x, playerRotation.eulerAngles.y, 0));
 	}
 }

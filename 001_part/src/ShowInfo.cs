@@ -27,7 +27,7 @@ public class ShowInfo : MonoBehaviour {
 		}
 		if(pausemenu.paused) {
 			timeAppear = -100;
-			StopCoroutine("FadeTo");
+			StopAllCoroutines();
 		}
 		if(Time.time > timeAppear && Time.time<timeAppear+0.2f) {
 			if(!fade) {

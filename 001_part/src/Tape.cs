@@ -55,8 +55,8 @@ public class Tape : MonoBehaviour
 			tapeIsPlaying = true;
 			Player player = (Player)Camera.main.GetComponent("Player");
 			player.changeCharacterName(tapeCharacter);
-            endTape = Time.time + tapeAudioSource.clip.length;
-            timePlay = Time.time;
+            endTape = Time.time + tapeAudioSource.clip.length - tapeAudioSource.time;
+            timePlay = Time.time - tapeAudioSource.time;
             subId = 1;
 		}
 	}
@@ -122,10 +122,14 @@ public class Tape : MonoBehaviour
             timeSubtitle = (timePlay + float.Parse(Language.Instance.Subtitulo(id, subId, "end")));
             if (Time.time <= timeSubtitle)
             {
-                subtitulos = GameObject.FindGameObjectWithTag("MainCamera").AddComponent<Subtitulos>();
-                subtitulos.texto = Language.Instance.Subtitulo(id, subId, "text");
-                subtitulos.timeAppear = timePlay + float.Parse(Language.Instance.Subtitulo(id, subId, "begin"));
-                subtitulos.timeDisappear = timePlay + float.Parse(Language.Instance.Subtitulo(id, subId, "end"));
+                // One Subtitulos a line, added when the line begins; it removes itself when the line ends.
+                if (subtitulos == null && Time.time >= timePlay + float.Parse(Language.Instance.Subtitulo(id, subId, "begin")))
+                {
+                    subtitulos = GameObject.FindGameObjectWithTag("MainCamera").AddComponent<Subtitulos>();
+                    subtitulos.texto = Language.Instance.Subtitulo(id, subId, "text");
+                    subtitulos.timeAppear = timePlay + float.Parse(Language.Instance.Subtitulo(id, subId, "begin"));
+                    subtitulos.timeDisappear = timePlay + float.Parse(Language.Instance.Subtitulo(id, subId, "end"));
+                }
             }
             else
             {

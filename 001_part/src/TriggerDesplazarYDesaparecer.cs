@@ -20,6 +20,8 @@ public class TriggerDesplazarYDesaparecer : Triggers {
 	
 	public float delay;
 	
+	private float inicio;
+	
 	public AnimationCurve curvaVelocidad = new AnimationCurve (
 		new Keyframe(0, 0),
 		new Keyframe(1, 1)
@@ -29,15 +31,15 @@ public class TriggerDesplazarYDesaparecer : Triggers {
 		if ( !usado && other.tag == "Player" ) {
 			desplazando = true;
 			usado = true;
-			delay += Time.time;
+			inicio = Time.time + delay;
 		}
 	}
 	
 	void Update() {
-		if ( this.desplazando && Time.time > delay ) {
+		if ( this.desplazando && Time.time > inicio ) {
 			if ( this.desplazamiento + 0.01f < desplazarDistancia ) {
-				desplazamiento += Time.deltaTime * velocidad.magnitude * curvaVelocidad.Evaluate(desplazamiento / desplazarDistancia);
-				objetoAfectado.transform.Translate (Time.deltaTime * velocidad * curvaVelocidad.Evaluate(desplazamiento / desplazarDistancia), Space.World);
+				desplazamiento += Time.deltaTime * velocidad.magnitude * curvaVelocidad.Evaluate(Time.time - inicio);
+				objetoAfectado.transform.Translate (Time.deltaTime * velocidad * curvaVelocidad.Evaluate(Time.time - inicio), Space.World);
 			} else {
 				if ( destruirAlAcabar ) {
 					this.objetoAfectado.gameObject.SetActive( false );

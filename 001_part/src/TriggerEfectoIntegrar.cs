@@ -28,7 +28,7 @@ public class TriggerEfectoIntegrar : Triggers {
 	void Update() {
 		if ( this.activado && Time.time > delay ) {
 			if ( this.integrado > (1 - maximoIntegracion)  ) {
-				this.integrado = Mathf.Lerp (this.integrado, 0, Time.deltaTime / tiempoIntegracion);
+				this.integrado -= Time.deltaTime / tiempoIntegracion;
 				objeto.renderer.material.SetFloat("_SliceAmount", integrado);
 			} else {
 				this.activado = false;

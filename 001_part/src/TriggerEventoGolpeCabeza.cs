@@ -29,7 +29,8 @@ public class TriggerEventoGolpeCabeza : MonoBehaviour {
 
         if (other.tag == "Player")
         {
-            sourceCuerda = silla.gameObject.AddComponent<AudioSource>();
+            if (sourceCuerda == null)
+                sourceCuerda = silla.gameObject.AddComponent<AudioSource>();
             sourceCuerda.clip = cuerdaForcejeo;
             if (!delayActivado)
             {

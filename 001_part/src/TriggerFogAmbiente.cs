@@ -43,14 +43,17 @@ public class TriggerFogAmbiente : Triggers {
 		if ( this.tiempoActivado + delay > Time.time )
 			return;
 		
+		// Each frame covers its share of what is left, so the targets are reached when duracion ends.
+		float paso = Time.deltaTime / Mathf.Max( this.tiempoActivado + delay + duracion - Time.time, Time.deltaTime );
+		
 		if ( this.cambiarFog ) {
-			RenderSettings.fogColor = Color.Lerp( RenderSettings.fogColor, this.colorFog, Time.deltaTime / duracion );
-			RenderSettings.fogDensity = Mathf.Lerp ( RenderSettings.fogDensity, this.fogDensity, Time.deltaTime / duracion );
+			RenderSettings.fogColor = Color.Lerp( RenderSettings.fogColor, this.colorFog, paso );
+			RenderSettings.fogDensity = Mathf.Lerp ( RenderSettings.fogDensity, this.fogDensity, paso );
 		}
 		
 		if ( this.cambiarAmbient ) {
-			RenderSettings.ambientLight = Color.Lerp( RenderSettings.ambientLight, this.colorAmbient, Time.deltaTime / duracion );
-			GameObject.FindGameObjectWithTag("scripts").GetComponent<Truenos>().ambientLightColor = Color.Lerp( RenderSettings.ambientLight, this.colorAmbient, Time.deltaTime / duracion );
+			RenderSettings.ambientLight = Color.Lerp( RenderSettings.ambientLight, this.colorAmbient, paso );
+			GameObject.FindGameObjectWithTag("scripts").GetComponent<Truenos>().ambientLightColor = Color.Lerp( RenderSettings.ambientLight, this.colorAmbient, paso );
 		}
 				
 		if ( Time.time > this.tiempoActivado + this.duracion + delay ) {

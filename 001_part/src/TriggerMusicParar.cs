@@ -24,7 +24,7 @@ public class TriggerMusicParar : Triggers {
 		if ( Time.time < delay )return;
 		if ( !usado )return;
 		
-		if ( activado ) {
+		if ( activado && triggerMusic.GetComponent<TriggerMusic>().audiosource != null ) {
 			if ( triggerMusic.GetComponent<TriggerMusic>().audiosource.volume > 0 )
 				triggerMusic.GetComponent<TriggerMusic>().audiosource.volume -= Time.deltaTime;
 			else {

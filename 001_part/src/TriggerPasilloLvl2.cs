@@ -44,7 +44,7 @@ public class TriggerPasilloLvl2 : Triggers {
 
     void OnTriggerEnter(Collider other)
     {
-        if (activado)
+        if (usado)
             return;
 
         if (other.tag == "Player")

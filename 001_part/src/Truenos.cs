@@ -53,6 +53,8 @@ public class Truenos : MonoBehaviour {
 		// Si hay ventanas!
 		colorMinRandom = new float[10];
 		if(Ventana != null){
+			ventanaColor = new Color[Ventana.Length];
+			colorMinRandom = new float[Ventana.Length];
 			int index = 0;
 			foreach(Material mat in Ventana){
 				ventanaColor[index] = mat.GetColor("_Color");
@@ -77,7 +79,7 @@ public class Truenos : MonoBehaviour {
 			}
 			if(activated){
 				activated = false;
-				timeLight = Time.time + Random.Range(1,2);
+				timeLight = Time.time + Random.Range(1f,2f);
 				
 				StartCoroutine(SonidoTrueno(Random.Range (0.5f, 1f)));
 				

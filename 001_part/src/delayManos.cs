@@ -23,6 +23,7 @@ public class delayManos : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		lastRotationPlayer = this.transform.parent.parent.eulerAngles;
+		lastRotationCamera = this.transform.parent.eulerAngles;
 	}
 	
 	// Update is called once per frame

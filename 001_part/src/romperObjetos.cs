@@ -28,7 +28,8 @@ public class romperObjetos : MonoBehaviour {
         if (fuerzaGolpe > fuerza)
         {
 
-            collisionSourceBreak = gameObject.AddComponent<AudioSource>();
+            if (collisionSourceBreak == null)
+                collisionSourceBreak = gameObject.AddComponent<AudioSource>();
             collisionSourceBreak.playOnAwake = false;
             collisionSourceBreak.clip = sndRoto;
             collisionSourceBreak.dopplerLevel = 0.0f;
@@ -36,7 +37,7 @@ public class romperObjetos : MonoBehaviour {
             collisionSourceBreak.maxDistance = minDistance + 2.0f;
             collisionSourceBreak.volume = (collision.relativeVelocity.magnitude / 20) - volumeMinus;
             collisionSourceBreak.pitch = Random.Range(1.0f, 1.5f) + pitch;
-            audio.PlayOneShot(sndRoto, 1f);
+            collisionSourceBreak.PlayOneShot(sndRoto, 1f);
 
             destroyMe = true;
         }

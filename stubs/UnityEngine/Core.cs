@@ -136,6 +136,7 @@ namespace UnityEngine
 		{
 			foreach (Routine r in routines.ToArray()) if (r.name == methodName) r.Finish();
 		}
+		public void StopAllCoroutines() { foreach (Routine r in routines.ToArray()) r.Finish(); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate)
 		{
 			repeats.Add(new Repeat { name = methodName, next = Time.time + time, rate = repeatRate });

@@ -210,18 +210,20 @@ namespace UnityEngine
 	public class NavMeshAgent : Behaviour
 	{
 		Vector3 m_destination;
-		bool moving;
+		bool moving, stopped;
 		public float speed { get; set; } = 3.5f;
 		public float stoppingDistance { get; set; }
 		public Vector3 destination { get { return m_destination; } set { SetDestination(value); } }
 		public float remainingDistance { get { return moving || m_destination != Vector3.zero ? Vector3.Distance(Flat(transform.position), Flat(m_destination)) : 0; } }
 		public bool SetDestination(Vector3 target) { m_destination = target; moving = true; return true; }
-		public void Stop() { moving = false; }
+		// A stopped agent keeps its path but stands until Resume, whatever destination it is given.
+		public void Stop() { stopped = true; }
+		public void Resume() { stopped = false; }
 		static Vector3 Flat(Vector3 v) { return new Vector3(v.x, 0, v.z); }
 		// Walks straight to the destination at its speed until just within the stopping distance, as braking leaves it.
 		internal override void Advance(float dt)
 		{
-			if (!enabled || !moving) return;
+			if (!enabled || !moving || stopped) return;
 			Vector3 to = Flat(m_destination) - Flat(transform.position);
 			float left = to.magnitude - Math.Max(0, stoppingDistance - 0.05f);
 			if (left <= 0) return;

@@ -266,6 +266,7 @@ namespace UnityEngine
 			if (index < 0) { Host.Levels.Add(level); index = Host.Levels.Count - 1; }
 			Application.level = index;
 			Application.levelName = level;
+			Time.levelLoadTime = Time.time;
 			if (Host.FillLevel != null) Host.Build(() => Host.FillLevel(level));
 			Broadcast("OnLevelWasLoaded", index, true, false);
 		}
@@ -283,8 +284,9 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		internal static float fixedAccumulator;
+		internal static float fixedAccumulator, levelLoadTime;
 		public static float time { get; internal set; }
+		public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
 		public static float deltaTime { get; internal set; }
 		public static float smoothDeltaTime { get; private set; }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
@@ -295,7 +297,7 @@ namespace UnityEngine
 			time += deltaTime;
 			smoothDeltaTime = smoothDeltaTime == 0 ? deltaTime : smoothDeltaTime * 0.8f + deltaTime * 0.2f;
 		}
-		internal static void Reset() { time = 0; deltaTime = 0; smoothDeltaTime = 0; fixedDeltaTime = 0.02f; timeScale = 1; fixedAccumulator = 0; }
+		internal static void Reset() { time = 0; deltaTime = 0; smoothDeltaTime = 0; fixedDeltaTime = 0.02f; timeScale = 1; fixedAccumulator = 0; levelLoadTime = 0; }
 	}
 
 	public enum KeyCode
