@@ -147,7 +147,13 @@ public class InventoryTests : SceneTest
 		Assert.Equal(400, player.tiempoPila);
 		Assert.Equal("0", r.Inventory.inventory_items[0].id);
 
+		// A press outside the slots released over one swaps nothing.
+		Host.Mouse(5, 5);
+		Host.Press("Fire1"); Host.Frame();
 		Host.Mouse(first.X + 170, first.Y + 50);
+		Host.Release("Fire1"); Host.Frame();
+		Assert.Empty(Host.Errors);
+
 		Host.Press("Fire1"); Host.Frame();
 		Host.Mouse(first.X + 50, first.Y + 50);
 		Host.Release("Fire1"); Host.Frame();

@@ -47,6 +47,13 @@ public class MedicoTests : SceneTest
 		Assert.True(medico.animation.IsPlaying("Walk"));
 		Assert.True(medico.transform.position.x < 1);
 
+		// Stunned on its patrol, it walks on when the stun is over.
+		medico.SendMessage("Stunned", SendMessageOptions.RequireReceiver);
+		Host.Run(5.2f);
+		float x = medico.transform.position.x;
+		Host.Run(0.5f);
+		Assert.True(medico.transform.position.x < x - 0.5f);
+
 		medico.transform.position = new Vector3(0, 1, 8);
 		medico.transform.rotation = Quaternion.LookRotation(-Vector3.forward);
 		Sees(medico);
@@ -118,6 +125,7 @@ public class MedicoTests : SceneTest
 		Assert.True(medico.animation.IsPlaying("Run"));
 		Host.Run(4f);
 		Assert.Equal(-3f, medico.transform.position.x, 1);
+		Host.Run(3f);
 
 		medico.transform.position = new Vector3(0, 1, 5);
 		Host.Trigger(medico, r.Player.collider);
@@ -130,6 +138,11 @@ public class MedicoTests : SceneTest
 		Host.Frame();
 		Host.Frame();
 		Assert.True(medico.animation.IsPlaying("Hit"));
+
+		// Out of its sight, the tension music fades out.
+		r.Player.transform.position = new Vector3(0, 1, -30);
+		Host.Run(4f);
+		Assert.Equal(0f, r.Camera.audio.volume);
 	}
 
 	[Fact]

@@ -342,8 +342,9 @@ public class PlayerTests : SceneTest
 		r.Inventory.AddItem(1, item, false);
 		Host.Trigger(ladder.gameObject, r.Player.collider);
 		Assert.False(ladder.shown);
+		// Use pressed while standing in the trigger.
 		Host.Press("Use"); Host.Frame();
-		Host.Trigger(ladder.gameObject, r.Player.collider);
+		Host.Trigger(ladder.gameObject, r.Player.collider, "Stay");
 		Host.Release("Use"); Host.Frame();
 		Assert.True(ladder.shown);
 		Assert.DoesNotContain(item, r.Inventory.inventory_items);

@@ -134,6 +134,7 @@ public class SetPieceTests : SceneTest
 		});
 		foreach (string effect in new[] { "BloomAndLensFlares", "NoiseAndGrain", "ColorCorrectionCurves", "ContrastEnhance", "Bloom" }) ((Behaviour)r.Camera.GetComponent(effect)).enabled = true;
 		Host.Frame();
+		Host.Trigger(vision, r.Floor.collider);
 		Host.Trigger(vision, r.Player.collider);
 		Host.Run(0.5f);
 		Assert.Contains("loop1", Host.Played);
@@ -153,6 +154,7 @@ public class SetPieceTests : SceneTest
 		Host.Run(4f);
 		Assert.Equal("Creditos", Host.LoadedLevel);
 		Assert.Null(GameObject.FindGameObjectWithTag("Player"));
+		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]

@@ -30,6 +30,7 @@ public class TapeAndCraftingTests : SceneTest
 		Assert.DoesNotContain("Is it recording?", Shown);
 		Host.Run(1f);
 		Assert.Contains("Is it recording?", Shown);
+		Assert.Single(r.Camera.GetComponents<Subtitulos>());
 		Host.Run(3f);
 		Assert.Contains("Today the patients were quiet.", Shown);
 		Assert.DoesNotContain("Is it recording?", Shown);
@@ -78,7 +79,8 @@ public class TapeAndCraftingTests : SceneTest
 		Assert.Null(r.Camera.GetComponent<Subtitulos>());
 	}
 
-	static Receta Recipe(GameObject on, Item result, params Item[] needs)
+	static Receta Recipe(GameObject on, Item result, params Item[] needs) { return Recipe(on, result, 1, needs); }
+	static Receta Recipe(GameObject on, Item result, int quantity, params Item[] needs)
 	{
 		Receta receta = on.AddComponent<Receta>();
 		receta.itemToAddInInventory = result;
@@ -86,7 +88,7 @@ public class TapeAndCraftingTests : SceneTest
 		{
 			CraftRequirement req = Rig.Make("Req").AddComponent<CraftRequirement>();
 			req.neededObject = need;
-			req.neededObjectQuantity = 1;
+			req.neededObjectQuantity = quantity;
 			receta.craftRequirements.Add(req);
 		}
 		return receta;
@@ -108,7 +110,7 @@ public class TapeAndCraftingTests : SceneTest
 			hoja.AddComponent<BoxCollider>();
 			hoja.AddComponent<MeshRenderer>();
 			Recipe(hoja, llave, cable);
-			Recipe(hoja, bengala, tornillo, cable);
+			Recipe(hoja, bengala, 2, tornillo, cable);
 			GameObject table = Rig.Make("Mesa", "mesa crafteo", null, new Vector3(0, 1.6f, -1.5f));
 			table.AddComponent<BoxCollider>();
 			mesa = Rig.Add<CraftingTableGUI>(table);
@@ -127,11 +129,11 @@ public class TapeAndCraftingTests : SceneTest
 
 		Host.Axis("ArrowVertical", -1); Host.Frame();
 		Host.Axis("ArrowVertical", 0); Host.Frame();
-		Assert.Contains("2/1 20", Shown);
+		Assert.Contains("2/2 20", Shown);
 		Click("requirement button en");
 		Assert.Same(bengala, r.Inventory.inventory_items[0]);
-		Assert.Equal(1, r.Inventory.GetItemQuantityById("20"));
-		Assert.Equal(1, r.Inventory.GetItemQuantityById("21"));
+		Assert.Equal(0, r.Inventory.GetItemQuantityById("20"));
+		Assert.Equal(0, r.Inventory.GetItemQuantityById("21"));
 
 		Press("Pause");
 		Host.Frame();
@@ -140,7 +142,7 @@ public class TapeAndCraftingTests : SceneTest
 	}
 
 	[Fact]
-	public void CraftButtonIsDisabledWithARequirementMissing()
+	public void CraftButtonIsDisabledWithARequirementMissingOrShortOfItsQuantity()
 	{
 		collectableItem tornillo = null;
 		CraftingTableGUI mesa = null;
@@ -152,13 +154,17 @@ public class TapeAndCraftingTests : SceneTest
 			GameObject table = Rig.Make("Mesa", "mesa crafteo", null, InReach);
 			table.AddComponent<BoxCollider>();
 			mesa = Rig.Add<CraftingTableGUI>(table);
-			Recipe(Rig.Make("Receta"), bengala, tornillo, cable);
+			Recipe(Rig.Make("Receta"), bengala, 3, tornillo, cable);
 		});
 		r.Scripts.GetComponent<RecetasContainer>().AddReceta(Object.FindObjectsOfType<Receta>()[0], false);
 		Host.Frame();
 		r.Inventory.AddItem(2, tornillo, false);
 		Press("Use");
 		Assert.NotNull(Host.Find("requirement button dis"));
+		Assert.Null(Host.Find("requirement button en"));
+		r.Inventory.AddItem(3, (Item)GameObject.Find("Cable").GetComponent<collectableItem>(), false);
+		Host.Frame();
+		Assert.Contains("2/3 20", Shown);
 		Assert.Null(Host.Find("requirement button en"));
 		Click("requirement button dis");
 		Assert.Equal("0", r.Inventory.inventory_items[0].id);
@@ -204,6 +210,29 @@ public class TapeAndCraftingTests : SceneTest
 		Host.Frame();
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Null(Host.Find("saveBtn"));
+	}
+
+	[Fact]
+	public void LoadGivesTheSavedAmountToEachCollectableFoundAfterOneThatIsNot()
+	{
+		collectableItem tornillo = null, cable = null;
+		Rig r = Rig.Build(() =>
+		{
+			SaveStation();
+			tornillo = Rig.MakeItem<collectableItem>("Tornillo", "20", "collectable", new Vector3(9, 0, 9), true);
+			cable = Rig.MakeItem<collectableItem>("Cable", "21", "collectable", new Vector3(9, 0, 9), true);
+		});
+		Host.Frame();
+		r.Inventory.AddItem(3, tornillo, false);
+		r.Inventory.AddItem(5, cable, false);
+		cable.renderer.enabled = false;
+		Press("Use");
+		Click("saveBtn");
+		cable.SubstractQuantity(5);
+		Click("loadBtn");
+		Assert.Equal(5, cable.quantity);
+		Assert.Equal(3, tornillo.quantity);
+		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]
@@ -267,8 +296,10 @@ public class TapeAndCraftingTests : SceneTest
 		for (int i = 0; i < 4; i++) Press("down");     // 9
 		Press("up");
 		Assert.False(caja.abrir);
+		Assert.False(r.Scripts.GetComponent<Truenos>().sound);
 		Press("Jump");
 		Assert.False(caja.activate);
 		Assert.True(r.Player.GetComponent<CharacterMotor>().canControl);
+		Assert.True(r.Scripts.GetComponent<Truenos>().sound);
 	}
 }
