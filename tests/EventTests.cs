@@ -73,10 +73,10 @@ public class EventTests : SceneTest
 	[Fact]
 	public void ShowHideAndMoveTriggersActAfterTheirDelay()
 	{
-		GameObject aparece = null, desaparece = null, oculto = null, movil = null;
+		GameObject aparece = null, desaparece = null, oculto = null, movil = null, rueda = null;
 		TriggerAparecerDesaparecer a = null, d = null;
 		TriggerOcultarDesocultar o = null;
-		TriggerDesplazarYDesaparecer m = null;
+		TriggerDesplazarYDesaparecer m = null, mr = null;
 		Rig r = Rig.Build(() =>
 		{
 			aparece = Rig.Make("Aparece");
@@ -101,6 +101,13 @@ public class EventTests : SceneTest
 			m.desplazarDistancia = 2;
 			m.destruirAlAcabar = true;
 			m.curvaVelocidad = new AnimationCurve(new Keyframe(0, 1), new Keyframe(1, 1));
+			rueda = Rig.Make("Rueda");
+			mr = Trigger<TriggerDesplazarYDesaparecer>("MR");
+			mr.objetoAfectado = rueda;
+			mr.velocidad = new Vector3(0, 0, 4);
+			mr.desplazarDistancia = 1;
+			mr.reutilizable = true;
+			mr.delay = 0.5f;
 		});
 		Host.Frame();
 		foreach (Component t in new Component[] { a, d, o, m }) Host.Trigger(t.gameObject, r.Player.collider);
@@ -113,6 +120,19 @@ public class EventTests : SceneTest
 		Assert.False(desaparece.activeSelf);
 		Assert.False(movil.activeSelf);
 		Assert.Equal(2f, movil.transform.position.z, 1);
+
+		// With its default speed curve, a reusable one moves after its delay each time it is entered.
+		Host.Trigger(mr.gameObject, r.Player.collider);
+		Host.Run(0.4f);
+		Assert.Equal(0f, rueda.transform.position.z);
+		Host.Run(1.1f);
+		float z = rueda.transform.position.z;
+		Assert.InRange(z, 1f, 1.1f);
+		Host.Trigger(mr.gameObject, r.Player.collider);
+		Host.Run(0.4f);
+		Assert.Equal(z, rueda.transform.position.z);
+		Host.Run(0.6f);
+		Assert.True(rueda.transform.position.z > z + 0.1f);
 	}
 
 	[Fact]
@@ -185,6 +205,7 @@ public class EventTests : SceneTest
 		Assert.True(RenderSettings.fogDensity > 0.05f);
 		Assert.Equal(new Vector3(10, 1, 10), r.Player.transform.position);
 		Host.Run(3f);
+		Assert.Equal(0.2f, RenderSettings.fogDensity, 3);
 		Assert.Equal(0f, r.Camera.GetComponent<BloomAndLensFlares>().bloomIntensity2, 2);
 		Assert.Equal(0f, r.Camera.GetComponent<CameraFade>().currentScreenOverlayColor.a, 2);
 	}

@@ -37,6 +37,15 @@ public class ObjectTests : SceneTest
 		Host.Axis("ChangeItem", 0);
 		Assert.InRange(drag.distance, 2.5f, 2.61f);
 
+		// Heading for a point behind a wall, a step is no longer than the wall's nearness allows.
+		GameObject muro = Rig.Make("Muro", null, null, new Vector3(1.9f, 1.6f, 0));
+		muro.transform.localScale = new Vector3(0.1f, 4, 4);
+		muro.AddComponent<BoxCollider>();
+		caja.transform.position = new Vector3(1.2f, 1.6f, 0);
+		Host.Frame(0.02f);
+		Assert.InRange(caja.transform.position.x, 1.3f, 1.4f);
+		Object.Destroy(muro);
+
 		Host.Press("Fire1");
 		Host.Run(0.1f);
 		Assert.Null(drag.objectGrab);
@@ -69,8 +78,9 @@ public class ObjectTests : SceneTest
 		Assert.True(caja.rigidbody.useGravity);
 	}
 
-	[Fact]
-	public void AHeavyObjectSlidesAlongItsAxisWithinItsLimitAndSlowsThePlayer()
+	// The scene may give the object its own sound source, or leave the script to add one.
+	[Theory, InlineData(false), InlineData(true)]
+	public void AHeavyObjectSlidesAlongItsAxisWithinItsLimitAndSlowsThePlayer(bool ownSource)
 	{
 		GameObject armario = null;
 		Rig r = Rig.Build(() =>
@@ -78,6 +88,7 @@ public class ObjectTests : SceneTest
 			armario = Rig.Make("Armario", "arrastrar", null, new Vector3(0, 1.6f, 1f));
 			armario.transform.localScale = new Vector3(1, 1, 0.6f);
 			armario.AddComponent<BoxCollider>();
+			if (ownSource) armario.AddComponent<AudioSource>();
 			DragObject_Arrastrar a = Rig.Add<DragObject_Arrastrar>(armario);
 			a.moverZ = true;
 			a.distanciaLimite = 0.5f;
