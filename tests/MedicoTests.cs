@@ -125,6 +125,7 @@ public class MedicoTests : SceneTest
 		Assert.True(medico.animation.IsPlaying("Run"));
 		Host.Run(4f);
 		Assert.Equal(-3f, medico.transform.position.x, 1);
+		// It waits out its stop at the sound before the chase.
 		Host.Run(3f);
 
 		medico.transform.position = new Vector3(0, 1, 5);

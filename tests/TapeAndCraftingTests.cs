@@ -144,12 +144,12 @@ public class TapeAndCraftingTests : SceneTest
 	[Fact]
 	public void CraftButtonIsDisabledWithARequirementMissingOrShortOfItsQuantity()
 	{
-		collectableItem tornillo = null;
+		collectableItem tornillo = null, cable = null;
 		CraftingTableGUI mesa = null;
 		Rig r = Rig.Build(() =>
 		{
 			tornillo = Rig.MakeItem<collectableItem>("Tornillo", "20", "collectable", new Vector3(9, 0, 9), true);
-			Item cable = Rig.MakeItem<collectableItem>("Cable", "21", "collectable", new Vector3(9, 0, 9), true);
+			cable = Rig.MakeItem<collectableItem>("Cable", "21", "collectable", new Vector3(9, 0, 9), true);
 			Item bengala = Rig.MakeItem("Bengala", "6", "bengala", new Vector3(9, 0, 9));
 			GameObject table = Rig.Make("Mesa", "mesa crafteo", null, InReach);
 			table.AddComponent<BoxCollider>();
@@ -162,7 +162,7 @@ public class TapeAndCraftingTests : SceneTest
 		Press("Use");
 		Assert.NotNull(Host.Find("requirement button dis"));
 		Assert.Null(Host.Find("requirement button en"));
-		r.Inventory.AddItem(3, (Item)GameObject.Find("Cable").GetComponent<collectableItem>(), false);
+		r.Inventory.AddItem(3, cable, false);
 		Host.Frame();
 		Assert.Contains("2/3 20", Shown);
 		Assert.Null(Host.Find("requirement button en"));
