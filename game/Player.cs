@@ -158,15 +158,15 @@ public class Player : MonoBehaviour {
 				
 				if(hitTag == "cajon" || hitTag == "puerta" || hitTag == "armarioPuerta" || hitTag == "puertaNivel" || hitTag == "puertaCorredera" || hitTag == "puerta2")
 				{
-					if(hitTag == "puerta" && hit.transform.gameObject.GetComponent<Puerta_x>().picklock.picklock){
+					if(hitTag == "puerta" && hit.transform.gameObject.GetComponent<PuertaVieja>().picklock.picklock){
 						crosshairOb.currentTexture = crosshairOb.picklock;
-					} else if(hitTag == "puerta" && hit.transform.gameObject.GetComponent<Puerta_x>().locked
-						&& !hit.transform.gameObject.GetComponent<Puerta_x>().tieneLlave) {
+					} else if(hitTag == "puerta" && hit.transform.gameObject.GetComponent<PuertaVieja>().locked
+						&& !hit.transform.gameObject.GetComponent<PuertaVieja>().tieneLlave) {
 						foreach(Item item in inventory.inventory_items)
 						{
-							if(item.GetRoom() == hit.transform.gameObject.GetComponent<Puerta_x>().room)
+							if(item.GetRoom() == hit.transform.gameObject.GetComponent<PuertaVieja>().room)
 							{
-								hit.transform.gameObject.GetComponent<Puerta_x>().tieneLlave = true;
+								hit.transform.gameObject.GetComponent<PuertaVieja>().tieneLlave = true;
 								break;
 							}
 
@@ -252,7 +252,7 @@ public class Player : MonoBehaviour {
 				else if(hitTag == "puerta")
 				{
 					if (hit.transform.GetComponent<eventoAbrirPuertaLvl2>()==null) { 
-						hit.transform.gameObject.GetComponent<Puerta_x>().Interact(true, 2.2f);
+						hit.transform.gameObject.GetComponent<PuertaVieja>().Interact(true, 2.2f);
 					}
 					else
 					{

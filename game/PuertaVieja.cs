@@ -27,7 +27,7 @@ public class puerta_variables {
 }
 
 
-public class Puerta_x : MonoBehaviour 
+public class PuertaVieja : MonoBehaviour 
 {
 	
 	bool open = true;

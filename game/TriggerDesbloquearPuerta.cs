@@ -8,7 +8,7 @@ public class TriggerDesbloquearPuerta : Triggers {
 	
 	void OnTriggerEnter( Collider other ) {
 		if ( other.gameObject == this.objeto ) {
-			puerta.GetComponent<Puerta_x>().locked = false;
+			puerta.GetComponent<PuertaVieja>().locked = false;
 		}
 	}
 	

@@ -39,19 +39,19 @@ public class TriggerPuerta : Triggers {
                 {
                     puerta.tag = "puerta";
                 }
-                puerta.GetComponent<Puerta_x>().Interact(sonarPuerta,fuerzaAbrir);
+                puerta.GetComponent<PuertaVieja>().Interact(sonarPuerta,fuerzaAbrir);
                 activado = false;
             }
         if (usado)
             if (bloquearPuerta && Time.time > tiempoActivado + tiempoDesBloquearPuerta && !desbloquearPuerta)
             {
-                puerta.GetComponent<Puerta_x>().locked = true;
+                puerta.GetComponent<PuertaVieja>().locked = true;
                 bloquearPuerta = false;
             }
         if (usado)
             if (desbloquearPuerta && Time.time > tiempoActivado + tiempoDesBloquearPuerta)
             {
-                puerta.GetComponent<Puerta_x>().locked = false;
+                puerta.GetComponent<PuertaVieja>().locked = false;
                 desbloquearPuerta = false;
                 activado = false;
                 

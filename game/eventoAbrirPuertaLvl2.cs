@@ -35,8 +35,8 @@ public class eventoAbrirPuertaLvl2 : MonoBehaviour {
 				Camera.main.transform.parent.GetComponent<PlayerControls>().FOWCambiar = true;
 				GameObject.FindGameObjectWithTag("Player").transform.parent = null;
 				Camera.main.GetComponent<Crosshair>().mostrarCrosshair = true;
-				transform.parent.GetComponentsInChildren<Puerta_x>()[0].Interact(true,2.2f);
-				transform.parent.GetComponentsInChildren<Puerta_x>()[1].Interact(true,2.2f);
+				transform.parent.GetComponentsInChildren<PuertaVieja>()[0].Interact(true,2.2f);
+				transform.parent.GetComponentsInChildren<PuertaVieja>()[1].Interact(true,2.2f);
 				Destroy(transform.parent.GetComponentsInChildren<eventoAbrirPuertaLvl2>()[0]);
 				Destroy(transform.parent.GetComponentsInChildren<eventoAbrirPuertaLvl2>()[1]);
 			}

@@ -12,8 +12,8 @@ public class onHitActivarBoton : Triggers
 		if(!activado) // Control (no interactua dos ves)
 		if(accion == Accion.AbrirPuerta) // Abrir Puerta
 		{
-			objeto.GetComponent<Puerta_x>().locked = false;
-			objeto.GetComponent<Puerta_x>().Interact(true,2.2f);
+			objeto.GetComponent<PuertaVieja>().locked = false;
+			objeto.GetComponent<PuertaVieja>().Interact(true,2.2f);
 			activado = true;
 		}
 	}

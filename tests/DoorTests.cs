@@ -4,13 +4,13 @@ using Xunit;
 // Jobs 21-22: doors, drawers, lockers, sliding and double doors.
 public class DoorTests : SceneTest
 {
-	static Puerta_x Door(string name = "Puerta", Vector3? at = null, GameObject parent = null)
+	static PuertaVieja Door(string name = "Puerta", Vector3? at = null, GameObject parent = null)
 	{
 		GameObject go = Rig.Make(name, "puerta", parent, at ?? InReach);
 		go.transform.localEulerAngles = new Vector3(0, 180, 0);
 		go.AddComponent<BoxCollider>();
 		go.AddComponent<AudioSource>();
-		return Rig.Add<Puerta_x>(go);
+		return Rig.Add<PuertaVieja>(go);
 	}
 
 	static float Angle(Component c) { return c.transform.localEulerAngles.y; }
@@ -18,7 +18,7 @@ public class DoorTests : SceneTest
 	[Fact]
 	public void UseSwingsADoorOpenWithSoundAndShutAgain()
 	{
-		Puerta_x door = null;
+		PuertaVieja door = null;
 		Rig r = Rig.Build(() => door = Door());
 		Host.Frame();
 		Press("Use");
@@ -34,7 +34,7 @@ public class DoorTests : SceneTest
 	[Fact]
 	public void ALockedDoorOpensOnlyWithItsRoomKeyWhichIsTaken()
 	{
-		Puerta_x door = null;
+		PuertaVieja door = null;
 		keyItem key = null;
 		Rig r = Rig.Build(() =>
 		{
@@ -65,7 +65,7 @@ public class DoorTests : SceneTest
 	[Fact]
 	public void APicklockDoorOpensAfterThePicklockGameAndTakesThePicklock()
 	{
-		Puerta_x door = null;
+		PuertaVieja door = null;
 		picklockItem ganzua = null;
 		Rig r = Rig.Build(() =>
 		{
@@ -98,7 +98,7 @@ public class DoorTests : SceneTest
 	[Fact]
 	public void LeavingThePicklockGameResetsItsBar()
 	{
-		Puerta_x door = null;
+		PuertaVieja door = null;
 		picklockItem ganzua = null;
 		Rig r = Rig.Build(() =>
 		{
@@ -122,7 +122,7 @@ public class DoorTests : SceneTest
 	[Fact]
 	public void TriggersAndHitsOpenLockAndUnlockDoors()
 	{
-		Puerta_x door = null, other = null;
+		PuertaVieja door = null, other = null;
 		GameObject trigger = null, unlock = null, button = null, ball = null;
 		Rig r = Rig.Build(() =>
 		{
@@ -239,7 +239,7 @@ public class DoorTests : SceneTest
 	[Fact]
 	public void TheLevelTwoDoorPlaysItsSceneThenOpensBothWings()
 	{
-		Puerta_x izquierda = null, derecha = null;
+		PuertaVieja izquierda = null, derecha = null;
 		GameObject medico = null;
 		Rig r = Rig.Build(() =>
 		{
@@ -248,7 +248,7 @@ public class DoorTests : SceneTest
 			derecha = Door("Derecha", new Vector3(3, 1.6f, 1.5f), marco);
 			medico = Rig.Make("Medico");
 			medico.SetActive(false);
-			foreach (Puerta_x p in new[] { izquierda, derecha })
+			foreach (PuertaVieja p in new[] { izquierda, derecha })
 			{
 				eventoAbrirPuertaLvl2 e = Rig.Add<eventoAbrirPuertaLvl2>(p.gameObject);
 				e.medico = medico;
