@@ -37,7 +37,7 @@ public class CustomDebug : MonoBehaviour
 		if(!debugMode)
 			return;
 		if ( Input.GetButton("Use") && Input.GetKeyDown(KeyCode.G) ) {
-			GodMode godMode = (GodMode) GameObject.Find("_Scripts").GetComponent("GodMode") as GodMode;
+			GodMode godMode = GameObject.Find("_Scripts").GetComponent("GodMode") as GodMode;
 			godMode.ChangeStatus();
 		}
 	}

@@ -87,7 +87,7 @@ public class MaquinaGuardado : MonoBehaviour {
 				inventario.CargarItems();
 				inventario.CargarCollItems();
 			}
-			if(GUI.Button(new Rect((int)(Screen.width - backBtn.width)/2, 380, backBtn.width, backBtn.height),backBtn)){
+			if(GUI.Button(new Rect((Screen.width - backBtn.width)/2, 380, backBtn.width, backBtn.height),backBtn)){
 				exit = true;
 			}
 		}

@@ -340,7 +340,7 @@ public class PauseMenu : MonoBehaviour
 			QualitySettings.shadowDistance=0;
 
 		GUI.Label(new Rect(0, 163, 402, 15), "Brightness");
-		BrightnessAmount = (float)GUI.HorizontalSlider(new Rect(120, 163, 100, 11), BrightnessAmount, 1f, 3f);
+		BrightnessAmount = GUI.HorizontalSlider(new Rect(120, 163, 100, 11), BrightnessAmount, 1f, 3f);
 		// Exposure ranges from 1 to 3 and is pushed to the camera on every draw.
 		Camera.main.GetComponent<Tonemapping> ().exposureAdjustment = BrightnessAmount;
 
@@ -357,7 +357,7 @@ public class PauseMenu : MonoBehaviour
 		GUI.Label(new Rect(0, 259, 402, 15), "Mouse Sensitivity");
 		// The cast keeps sensitivity in whole steps from 1 to 7. The controller's X value is
 		// copied to both camera axes, so all three stay equal.
-		mouselookFPS.sensitivityX = (int)GUI.HorizontalSlider(new Rect(120, 264, 100, 11), (float)mouselookFPS.sensitivityX, 1.0f, 7f);
+		mouselookFPS.sensitivityX = (int)GUI.HorizontalSlider(new Rect(120, 264, 100, 11), mouselookFPS.sensitivityX, 1.0f, 7f);
 		mouselookCamera.sensitivityX = mouselookFPS.sensitivityX;
 		mouselookCamera.sensitivityY = mouselookFPS.sensitivityX;
 		

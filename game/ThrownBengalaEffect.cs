@@ -64,7 +64,7 @@ public class ThrownBengalaEffect : MonoBehaviour {
 	IEnumerator DropBengalaVolumeEvery(float seconds){
 		yield return new WaitForSeconds (seconds);
 		if (audio.enabled) {
-			audio.volume -= (float)0.1;
+			audio.volume -= 0.1f;
 			// Each tick schedules the next tick only while the audio is enabled, so disabling the
 			// audio ends the chain.
 			StartCoroutine (DropBengalaVolumeEvery (seconds));

@@ -35,7 +35,7 @@ public class TriggerFuegoZippoApaga : Triggers {
 		
 		if ( (int)Camera.main.transform.parent.GetComponent<PlayerControls>().current == 0 )
 		if ( Time.time > tiempoActivado + delay && Time.time < tiempoActivado + duracionEfecto + delay ) {
-			float rand = (float) Random.Range (fuerzaMin, fuerzaMax);
+			float rand = Random.Range (fuerzaMin, fuerzaMax);
 			GameObject.FindGameObjectWithTag("luz_zippo").transform.parent.GetComponent<fuegoZippo>().rotacionX += rand * (Time.time - tiempoActivado - delay) / duracionEfecto;
 		
 		} else if ( Time.time >= tiempoActivado + duracionEfecto + delay ) {

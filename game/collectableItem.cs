@@ -31,7 +31,7 @@ public class collectableItem : Item
 			// A uniform roll goes through the curve and is scaled into min..max, then rounded.
 			// With the defaults (min 5, max 10, a curve that is 0 everywhere), alea is 0, so every
 			// roll gives 5.
-			int random_result=(int)(Mathf.RoundToInt(this.minQuantity+(alea*(this.maxQuantity-this.minQuantity))));
+			int random_result=Mathf.RoundToInt(this.minQuantity+(alea*(this.maxQuantity-this.minQuantity)));
 			quantity+=random_result;
 			if(showTextItem){
 				// The middle value inside the --- markers falls from 1.0 at minQuantity to 0.5 at
