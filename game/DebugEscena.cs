@@ -50,7 +50,7 @@ public class DebugEscena : MonoBehaviour
         	print ("Activado Debug:'Prefab Mal Tamano'");
         if (AvisarErroresTraduccion)
         	print ("Activado Debug:'Avisar Errores Traduccion'");
-        if (sonarMusica != 0)
+        if (sonarMusica != DebugEscena.SonarMusica.Ninguno)
         	print ("Activado Debug:'Sonar Musica'");
         if (buscarFaltaMaterial)
         	print ("Activado Debug:'Buscar Falta Material'");

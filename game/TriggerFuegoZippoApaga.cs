@@ -33,7 +33,7 @@ public class TriggerFuegoZippoApaga : Triggers {
 		
 		if ( !activado ) return;
 		
-		if ( (int)Camera.main.transform.parent.GetComponent<PlayerControls>().current == 0 )
+		if ( Camera.main.transform.parent.GetComponent<PlayerControls>().current == PlayerControls.Current.zippo )
 		if ( Time.time > tiempoActivado + delay && Time.time < tiempoActivado + duracionEfecto + delay ) {
 			float rand = Random.Range (fuerzaMin, fuerzaMax);
 			GameObject.FindGameObjectWithTag("luz_zippo").transform.parent.GetComponent<fuegoZippo>().rotacionX += rand * (Time.time - tiempoActivado - delay) / duracionEfecto;
