@@ -95,7 +95,7 @@ public class DragObject_Camera : MonoBehaviour {
         }
 
         if (draggable && Input.GetButton("Fire2"))
-        {;
+        {
              // Item rotation in the quick inventory is suspended while a draggable object is held.
              GameObject.FindGameObjectWithTag("scripts").GetComponent<inventarioRapido>().rotar = false;  
              if (Input.GetAxis("ChangeItem") > 0)
@@ -115,7 +115,7 @@ public class DragObject_Camera : MonoBehaviour {
 
         // With RotateItem held, Vertical changes the distance by a fifth of its value per frame,
         // so Vertical 0.5 adds 0.1.
-        if (draggable && Input.GetAxis("Fire2") > 0 && Input.GetAxis("RotateItem") > 0 && !Input.GetKey((KeyCode.R)))
+        if (draggable && Input.GetAxis("Fire2") > 0 && Input.GetAxis("RotateItem") > 0 && !Input.GetKey(KeyCode.R))
         {
             if (distance < 2.5f && Input.GetAxis("Vertical") > 0)
             {
