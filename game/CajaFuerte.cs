@@ -136,15 +136,15 @@ public class CajaFuerte : MonoBehaviour {
 			}
 		}
 		if(abrir){
-			float xd = transform.localEulerAngles.y;
-			if(xd <= 0){
-				xd += 360;
-			}else if(xd > 360){
-				xd -= 360;
+			float anguloY = transform.localEulerAngles.y;
+			if(anguloY <= 0){
+				anguloY += 360;
+			}else if(anguloY > 360){
+				anguloY -= 360;
 			}
 
-			if(xd >= 270){
-				transform.Rotate(-(xd - 360 + 90)*Vector3.up*Time.deltaTime);
+			if(anguloY >= 270){
+				transform.Rotate(-(anguloY - 360 + 90)*Vector3.up*Time.deltaTime);
 				if(oneTime){
 					audioGUI.Instance.playAudio(abrirPuerta);
 					if(activarObjetoAlAbrir){

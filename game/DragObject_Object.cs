@@ -140,9 +140,9 @@ public class DragObject_Object : MonoBehaviour
         myRigidbody.velocity = Vector3.zero;
         myRigidbody.angularVelocity = Vector3.zero;
         // The bounds are rebuilt each step because rotating the object changes them.
-        Collider[] componetes = GetComponentsInChildren<Collider>();
+        Collider[] componentes = GetComponentsInChildren<Collider>();
         myBounds = new Bounds(transform.position, Vector3.zero);
-        foreach (Collider col in componetes)
+        foreach (Collider col in componentes)
         {
             myBounds.Encapsulate(col.bounds);
         }
@@ -164,7 +164,7 @@ public class DragObject_Object : MonoBehaviour
             // For example, distance 1.5 gives a cap of 0.3, and 0.02 is raised to 0.01.
             moveLimit = Mathf.Clamp(distancia / 5, 0.01f, 0.5f);
             sqrMoveLimit = moveLimit * moveLimit;
-            if (componetes.Length >= 1)
+            if (componentes.Length >= 1)
             {
                 Vector3 v = targetPosition - transform.position;
                 RaycastHit hit;
@@ -216,7 +216,7 @@ public class DragObject_Object : MonoBehaviour
                 Quaternion camRot = Quaternion.Euler(Camera.main.transform.eulerAngles);
                 Vector3 left = camRot * Vector3.right;
                 Vector3 up = camRot * -Vector3.up;
-                if (componetes.Length >= 1)
+                if (componentes.Length >= 1)
                 {
                     myTransform.RotateAround(myBounds.center, left, Input.GetAxis("Mouse Y") * velocidadRotacion);
                     myTransform.RotateAround(myBounds.center, up, Input.GetAxis("Mouse X") * velocidadRotacion);

@@ -78,8 +78,8 @@ public class TriggerEventoGolpeCabeza : MonoBehaviour {
                 GameObject.FindGameObjectWithTag("scripts").GetComponent<Inventory>().canOpen = false;
                 GameObject.FindGameObjectWithTag("scripts").GetComponent<inventarioRapido>().canUse = false;
                 Camera.main.transform.GetComponent<MouseLook>().rotationY -= (Time.time + (tiempoTotal - 0.2f) - efectoGolpeNucaTime) * 20;
-                float holaHola = (tiempoTotal - (efectoGolpeNucaTime - Time.time));
-                Camera.main.GetComponent<MotionBlur>().blurAmount = (holaHola) * 1.5f;
+                float tiempoTranscurrido = (tiempoTotal - (efectoGolpeNucaTime - Time.time));
+                Camera.main.GetComponent<MotionBlur>().blurAmount = (tiempoTranscurrido) * 1.5f;
             }
             else if (efectoGolpeNucaTime - Time.time > tiempo2)
             {
@@ -100,9 +100,9 @@ public class TriggerEventoGolpeCabeza : MonoBehaviour {
 
                 Camera.main.transform.parent.position += velocidadArrastrar;
                 transform.GetChild(0).position += velocidadArrastrar;
-                float holaHola = (tiempo1 - (efectoGolpeNucaTime - Time.time)) / 8;
-                Camera.main.GetComponent<ColorCorrectionCurves>().saturation2 = holaHola - 1;
-                Camera.main.GetComponent<Bloom>().bloomIntensity2 = 2 - holaHola * 2;
+                float progreso = (tiempo1 - (efectoGolpeNucaTime - Time.time)) / 8;
+                Camera.main.GetComponent<ColorCorrectionCurves>().saturation2 = progreso - 1;
+                Camera.main.GetComponent<Bloom>().bloomIntensity2 = 2 - progreso * 2;
             }
             else if (efectoGolpeNucaTime - Time.time > tiempo3)
             {
@@ -117,7 +117,7 @@ public class TriggerEventoGolpeCabeza : MonoBehaviour {
             }
             else
             {
-                float holaHola = (efectoGolpeNucaTime - Time.time);
+                float tiempoRestante = (efectoGolpeNucaTime - Time.time);
                 Camera.main.transform.parent.GetComponent<CharacterController>().height = 1.6f;
                 if (source == null)
                 {
@@ -134,12 +134,12 @@ public class TriggerEventoGolpeCabeza : MonoBehaviour {
                     Camera.main.transform.GetComponent<MouseLook>().minimumY = -80;
                 }
 
-                if (holaHola > 6 && holaHola < 10 && cortinillaPosicion > 0)
+                if (tiempoRestante > 6 && tiempoRestante < 10 && cortinillaPosicion > 0)
                     cortinillaPosicion -= 5;
-                if (holaHola > 9 && holaHola < 10)
+                if (tiempoRestante > 9 && tiempoRestante < 10)
                     Camera.main.transform.GetComponent<CameraFade>().StartFade(Color.clear, 1.0f);
-                if (holaHola > 0)
-                    Camera.main.GetComponent<MotionBlur>().blurAmount = (holaHola / 10);
+                if (tiempoRestante > 0)
+                    Camera.main.GetComponent<MotionBlur>().blurAmount = (tiempoRestante / 10);
                 if (Time.time - efectoGolpeNucaTime > 5)
                     GUISacarCuerda = true;
                 if (Mathf.Abs(Input.GetAxis("Mouse X")) > 4f)

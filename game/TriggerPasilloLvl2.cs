@@ -26,19 +26,19 @@ public class TriggerPasilloLvl2 : Triggers {
 
     void Start()
     {
-        int holaHola = 0;
+        int indice = 0;
 
-        foreach (GameObject aaa in objetos)
+        foreach (GameObject objeto in objetos)
         {
             try
         {
-            posicionObjetos[holaHola] = aaa.transform.position;
+            posicionObjetos[indice] = objeto.transform.position;
             } catch
             {
-                print("Hay un problema con el objeto" + aaa.name);
+                print("Hay un problema con el objeto" + objeto.name);
             }
-            rotacionObjetos[holaHola] = aaa.transform.rotation;
-            holaHola++;
+            rotacionObjetos[indice] = objeto.transform.rotation;
+            indice++;
         }
     }
 
@@ -116,18 +116,16 @@ public class TriggerPasilloLvl2 : Triggers {
         {
             if(tiempoEmpezado + tiempoDuracionEfecto + 3 < Time.time)
             {
-                int holaHola = 0;
-                foreach (GameObject aaa in objetos)
+                int indice = 0;
+                foreach (GameObject objeto in objetos)
                 {
-                    aaa.transform.position = posicionObjetos[holaHola];
-                    aaa.transform.rotation = rotacionObjetos[holaHola];
-                    holaHola++;
+                    objeto.transform.position = posicionObjetos[indice];
+                    objeto.transform.rotation = rotacionObjetos[indice];
+                    indice++;
                 }
-                int aHola = 0;
-                foreach (GameObject uaaa in puertaTaquilla) {
+                foreach (GameObject puerta in puertaTaquilla) {
 
-                     uaaa.transform.localRotation = Quaternion.identity;
-                    aHola++;
+                     puerta.transform.localRotation = Quaternion.identity;
                 }
                 Camera.main.GetComponent<CameraFade>().StartFade(Color.clear, 1.0f);
                 if(indiceEfecto <= 0)
@@ -142,8 +140,8 @@ public class TriggerPasilloLvl2 : Triggers {
 
     void OnDrawGizmos()
     {
-        foreach (GameObject aaa in objetos) {
-            Gizmos.DrawIcon(aaa.transform.position, "cosa");
+        foreach (GameObject objeto in objetos) {
+            Gizmos.DrawIcon(objeto.transform.position, "cosa");
         }
     }
 

@@ -71,13 +71,13 @@ public class inventarioRapido : MonoBehaviour {
 			//Usar item Botón gamepad
 			if(Input.GetButtonDown("UseItem") && inventory.inventory_items.Count > selInvent - 1){
 				Item itemToUse = inventory.inventory_items[selInvent-1];
-				bool fado = itemToUse.Use();
+				bool hasDestroyed = itemToUse.Use();
 				if(itemToUse.GetQuantity() == 1){
-					if(fado){
+					if(hasDestroyed){
 						inventory.items_to_remove.Add(itemToUse); 
 					}
 				}else{
-					if(fado){
+					if(hasDestroyed){
 						itemToUse.SubstractQuantity(1);
 					}
 				} 
