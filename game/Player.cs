@@ -31,7 +31,7 @@ public class Player : MonoBehaviour {
 	private Crosshair crosshairOb;
 	private Inventory inventory;	//inventory
 	private IObject puertaOb;	//INTERFAZ puerta
-	private IObject Interacted;	//Guarda el objeto que se interactu칩
+	private IObject Interacted;	//Guarda el objeto que se interactuó
 
 	//Texturas player
 	public Texture grabadora;
@@ -94,7 +94,7 @@ public class Player : MonoBehaviour {
 
 		// desde la esquina inferior derecha de la pantalla lo situo 100 pixeles arriba y 40 a la izquierda, anchura de 32 y altura de 32
 		posicionBarraVida = new Rect(Screen.width-40, Screen.height-100, 32, 32);
-		// posici칩n de la barra del escudo
+		// posición de la barra del escudo
 		posicionBarraEscudo = posicionBarraVida;
         posicionBarraEscudo.y += 37;
 
@@ -214,7 +214,7 @@ public class Player : MonoBehaviour {
 				crosshairOb.currentTexture = crosshairOb.picked;
 			}	
 			
-			// Cuando pulsas el bot칩n derecho del rat칩n, lanza un rayo
+			// Cuando pulsas el botón derecho del ratón, lanza un rayo
 			if(Input.GetButton("Use") || Input.GetButton("Fire1"))
 			{
 				Debug.DrawRay(transform.position, transform.forward,Color.green);
