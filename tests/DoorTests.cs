@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 21-22: doors, drawers, lockers, sliding and double doors.
+// Doors, drawers, lockers, sliding and double doors.
 public class DoorTests : SceneTest
 {
 	static PuertaVieja Door(string name = "Puerta", Vector3? at = null, GameObject parent = null)

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 29-31: stalkers, the worm, the animation preview.
+// Stalkers, the worm, the animation preview.
 public class EnemyTests : SceneTest
 {
 	static GameObject Stalker<T>(Vector3 at) where T : Component

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 32-35: message, breathing, push and slow-down triggers; show, hide, move and dissolve
+// Message, breathing, push and slow-down triggers; show, hide, move and dissolve
 // triggers; light, fog and camera triggers; music.
 public class EventTests : SceneTest
 {

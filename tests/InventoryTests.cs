@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 6 and 13-16: languages, picking up, the inventory screen, the quick inventory, notes.
+// Languages, picking up, the inventory screen, the quick inventory, notes.
 public class InventoryTests : SceneTest
 {
 	[Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 26-28: the plague doctor's two behaviours and the flare.
+// The plague doctor's two behaviours and the flare.
 public class MedicoTests : SceneTest
 {
 	public static GameObject Medico(Vector3 at)

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 40-44: the pause menu, on-screen text, debug and god mode, scene checks and editor,
+// The pause menu, on-screen text, debug and god mode, scene checks and editor,
 // events and helpers.
 public class MenuAndToolTests : SceneTest
 {

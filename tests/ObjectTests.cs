@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 23-25: grabbing and throwing, dragging heavy objects, impacts.
+// Grabbing and throwing, dragging heavy objects, impacts.
 public class ObjectTests : SceneTest
 {
 	static GameObject Box(string name, string tag, Vector3 at, float mass = 1)

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 7-12: moving, crouching, health, lights, breathing and the gas mask, the ladder.
+// Moving, crouching, health, lights, breathing and the gas mask, the ladder.
 public class PlayerTests : SceneTest
 {
 	[Fact]

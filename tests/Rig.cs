@@ -65,7 +65,7 @@ public class Rig
 		return item;
 	}
 
-	// The player's rig of jobs.md: "_Scripts", the "01_Main Camera" controller and its camera, standing on a floor.
+	// The player's rig: "_Scripts", the "01_Main Camera" controller and its camera, standing on a floor.
 	public static Rig Build(Action more = null)
 	{
 		Rig r = new Rig();

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 1-5: splash, menus, credits, loading and level change, intro corridor.
+// Splash, menus, credits, loading and level change, intro corridor.
 public class ScreensTests : SceneTest
 {
 	static GameObject Camera(params System.Type[] scripts)

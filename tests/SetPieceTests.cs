@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 36: the set pieces, run from their triggers or their animations' messages.
+// The set pieces, run from their triggers or their animations' messages.
 public class SetPieceTests : SceneTest
 {
 	[Fact]

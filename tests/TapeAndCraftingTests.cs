@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 17-20: tapes, crafting, the save station, the safe.
+// Tapes, crafting, the save station, the safe.
 public class TapeAndCraftingTests : SceneTest
 {
 	static Tape MakeTape(string name, Vector3 position, string character, float length)

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 37-39: thunder and lights, moving props and sounds, decals and quality.
+// Thunder and lights, moving props and sounds, decals and quality.
 public class WorldTests : SceneTest
 {
 	[Fact]
