@@ -254,11 +254,6 @@ public class PlayerControls : MonoBehaviour {
 			
 			brazoCamisa.GetComponent<Renderer>().enabled=false;
 			brazoCamisa2.GetComponent<Renderer>().enabled=false;
-			
-			
-			
-			GameObject mano= GameObject.Find("Mano_1");
-			
 		}
 		
 		
